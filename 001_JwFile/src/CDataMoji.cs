@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+/// <summary>
+/// Opaque 112-byte text item; the size must match native.
+/// </summary>
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 112)]
+internal struct CDataMoji
+{
+  private long data;
+}

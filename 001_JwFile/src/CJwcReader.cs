@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+/// <summary>
+/// Opaque 72-byte reader; the size must match native.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 72)]
+[NativeCppClass]
+public struct CJwcReader
+{
+  private long data;
+}

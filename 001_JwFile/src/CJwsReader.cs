@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+/// <summary>
+/// Opaque 152-byte reader; the size must match native.
+/// </summary>
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 152)]
+public struct CJwsReader
+{
+  private long data;
+}

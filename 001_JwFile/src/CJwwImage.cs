@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+/// <summary>
+/// Opaque 32-byte image entry; the size must match native.
+/// </summary>
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal struct CJwwImage
+{
+  private long data;
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace JwFile
+{
+	public unsafe partial class CStringArray : IEnumerable<string>
+	{
+		/// <summary>
+		/// Points into native memory owned elsewhere. Nothing is copied, so the owner must outlive
+		/// this wrapper.
+		/// </summary>
+		ATL.NativeHandle* _elems;
+		int _size;
+
+		/// <summary>
+		/// Stores the pointer and count as given. A size of zero gives an empty sequence.
+		/// </summary>
+		public CStringArray(ATL.NativeHandle* elems, int size)
+		{
+			_elems = elems;
+			_size = size;
+		}
+
+		public int Length => _size;
+
+		public virtual IEnumerator<string> GetEnumerator()
+		{
+			return new enumerator(this);
+		}
+
+		public virtual IEnumerator GetEnumerator2()
+		{
+			return new enumerator(this);
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator2();
+		}
+
+		/// <summary>
+		/// Walks indices 0 to Length - 1, reading each string through the indexer.
+		/// </summary>
+		class enumerator : IEnumerator<string>
+		{
+			public CStringArray colInst;
+			public int currentIndex;
+
+			public enumerator(CStringArray myArr)
+			{
+				colInst = myArr;
+				// Starts before the first element, so the first MoveNext moves to index 0.
+				currentIndex = -1;
+			}
+
+			[return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+			public virtual bool MoveNext()
+			{
+				int currentIndex2;
+				var maxIndex = colInst.Length - 1;
+				currentIndex2 = currentIndex;
+				// With Length 3, maxIndex is 2 and the calls yield indices 0, 1 and 2, then false.
+				// With Length 0, maxIndex is -1 and the first call returns false.
+				if (currentIndex2 < maxIndex)
+				{
+					currentIndex = currentIndex2 + 1;
+					return true;
+				}
+				return false;
+			}
+
+			public virtual string Current
+			{
+				get {
+					// Reads the native element at the moment of access, not a snapshot.
+					string o = colInst[currentIndex];
+					GC.KeepAlive(this);
+					return o;
+				}
+			}
+
+			object IEnumerator.Current {
+				get {
+					string o = colInst[currentIndex];
+					GC.KeepAlive(this);
+					return o;
+				}
+			}
+
+			public virtual void Reset()
+			{
+			}
+
+			protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
+			{
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				GC.SuppressFinalize(this);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+}

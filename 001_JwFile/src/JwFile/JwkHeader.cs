@@ -1,0 +1,79 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace JwFile
+{
+	public unsafe class JwkHeader : System.IDisposable
+	{
+		CJwkHeader* m_pHeader;
+
+		DoubleArray m_Scales;
+		UIntArray m_aLayerData;
+
+		void initArrays()
+		{
+		}
+
+		internal JwkHeader()
+		{
+			// Allocates 408 bytes, then runs the native initializer in that block.
+			CJwkHeader* memory = (CJwkHeader*)Module1.@new(408ul);
+			try
+			{
+				// A null allocation leaves m_pHeader null instead of initializing at address zero.
+				m_pHeader = memory != null ? Module1.aam(memory) : null;
+			}
+			catch
+			{
+				// Frees with the same 408-byte size used to allocate, then rethrows.
+				Module1.delete((void*)memory, 408ul);
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// Wraps an existing native header, which this object then deletes on Dispose.
+		/// </summary>
+		internal JwkHeader(CJwkHeader* pHeader)
+		{
+			m_pHeader = pHeader;
+		}
+
+		/// <summary>
+		/// Runs the native teardown before freeing the block. Clearing the pointer makes a second
+		/// call do nothing.
+		/// </summary>
+		void DeleteNativeHeader()
+		{
+			CJwkHeader* header = m_pHeader;
+			if (header != null)
+			{
+				Module1.aan(header);
+				Module1.delete((void*)header, 408ul);
+				m_pHeader = null;
+			}
+			GC.KeepAlive(this);
+		}
+
+		public UIntArray LayerData => m_aLayerData;
+
+		internal CJwkHeader* GetNativeHeader()
+		{
+			return m_pHeader;
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
+		{
+			DeleteNativeHeader();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace JwFile
+{
+	public unsafe class JwwClipHeader : System.IDisposable
+	{
+		CJwwClipHeader* m_pHeader;
+
+		DoubleArray m_Scales;
+
+		/// <summary>
+		/// Runs the native teardown, then frees 144 bytes. Clearing the pointer makes a second call
+		/// do nothing.
+		/// </summary>
+		void DeleteNativeHeader()
+		{
+			CJwwClipHeader* header = m_pHeader;
+			if (header != null)
+			{
+				Module1.aga(header);
+				Module1.delete((void*)header, 144ul);
+				m_pHeader = null;
+			}
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Backed by a static value, so it is shared by all clip headers. Casting through int keeps
+		/// every bit.
+		/// </summary>
+		public uint Version {
+			get => (uint)Module1.rz;
+			set => Module1.rz = (int)value;
+		}
+
+		/// <summary>
+		/// A static flag, so setting it on one header changes it for every header and reader.
+		/// </summary>
+		public bool MBCS {
+			[return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]get => Module1.s_bMBCS;
+			[param:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]set => Module1.s_bMBCS = value;
+		}
+
+		/// <summary>
+		/// Reads and writes the first double at the start of the native header, so the header must
+		/// not have been deleted.
+		/// </summary>
+		public double Origin_x {
+			get => *(double*)m_pHeader;
+			set => (*(double*)m_pHeader) = value;
+		}
+
+		public DoubleArray Scales => m_Scales;
+
+		internal CJwwClipHeader* GetNativeHeader()
+		{
+			return m_pHeader;
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
+		{
+			DeleteNativeHeader();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

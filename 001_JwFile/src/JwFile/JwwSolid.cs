@@ -1,0 +1,16 @@
+using System;
+
+namespace JwFile
+{
+    public class JwwSolid : JwwData
+    {
+        /// <summary>
+        /// Overwrites this solid's native data with org's.
+        /// </summary>
+        unsafe public void CopyFrom(JwwSolid org)
+        {
+            Module1.CopyDataSolid((CDataSolid*)m_pData, (CDataSolid*)org.m_pData);
+            GC.KeepAlive(this);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+
+namespace JwFile
+{
+    /// <summary>
+    /// A dimension made of a line, a text, two helper lines and four points, each exposed as its
+    /// own wrapper.
+    /// </summary>
+    public class JwwSunpou : JwwData
+    {
+        private JwwSen m_Line;
+        private JwwMoji m_Text;
+        private JwwSen m_SenHo1;
+        private JwwSen m_SenHo2;
+        private JwwTen m_Ten1;
+        private JwwTen m_Ten2;
+        private JwwTen m_TenHo1;
+        private JwwTen m_TenHo2;
+
+        /// <summary>
+        /// Copies the whole native dimension; the sub-item wrappers keep pointing into this
+        /// object's native data.
+        /// </summary>
+        unsafe public void CopyFrom(JwwSunpou org)
+        {
+            Module1.CopyDataSunpou((CDataSunpou*)m_pData, (CDataSunpou*)org.m_pData);
+            GC.KeepAlive(this);
+        }
+
+        public JwwSen Line { get { return m_Line; } }
+        public JwwMoji Text { get { return m_Text; } }
+        public JwwSen SenHojo1 { get { return m_SenHo1; } }
+        public JwwSen SenHojo2 { get { return m_SenHo2; } }
+        public JwwTen Ten1 { get { return m_Ten1; } }
+        public JwwTen Ten2 { get { return m_Ten2; } }
+        public JwwTen TenHojo1 { get { return m_TenHo1; } }
+        public JwwTen TenHojo2 { get { return m_TenHo2; } }
+    }
+}
