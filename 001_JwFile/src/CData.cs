@@ -7,5 +7,13 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 public struct CData
 {
-  private long data;
+  /// <summary>Class kind (Module1.KIND_*) kept in the vtable slot.</summary>
+  internal long m_nKind;
+  internal int m_lGroup;
+  internal byte m_nPenStyle;
+  internal ushort m_nPenColor;
+  internal ushort m_nPenWidth;
+  internal ushort m_nLayer;
+  internal ushort m_nGLayer;
+  internal ushort m_sFlg;
 }

@@ -7,5 +7,11 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 72)]
 internal struct CDataBlock
 {
-  private long data;
+  internal CData m_Base;
+  internal double m_DPKijunTen_x;
+  internal double m_DPKijunTen_y;
+  internal double m_dBairitsuX;
+  internal double m_dBairitsuY;
+  internal double m_radKaitenKaku;
+  internal int m_nNumber;
 }

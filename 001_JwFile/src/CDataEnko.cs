@@ -7,5 +7,13 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 internal struct CDataEnko
 {
-  private long data;
+  internal CData m_Base;
+  internal double m_start_x;
+  internal double m_start_y;
+  internal double m_dHankei;
+  internal double m_radKaishiKaku;
+  internal double m_radEnkoKaku;
+  internal double m_radKatamukiKaku;
+  internal double m_dHenpeiRitsu;
+  internal int m_bZenEnFlg;
 }

@@ -7,5 +7,11 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 104)]
 internal struct CDataList
 {
-  private long data;
+  internal CData m_Base;
+  internal int m_nNumber;
+  internal int m_bReffered;
+  internal long m_time;
+  internal ATL.NativeHandle m_strName;
+  /// <summary>The definition's own items, owned by this block.</summary>
+  internal CObList m_DataList;
 }

@@ -7,5 +7,9 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 56)]
 internal struct CDataSen
 {
-  private long data;
+  internal CData m_Base;
+  internal double m_start_x;
+  internal double m_start_y;
+  internal double m_end_x;
+  internal double m_end_y;
 }

@@ -7,5 +7,14 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 internal struct CDataSolid
 {
-  private long data;
+  internal CData m_Base;
+  internal double m_start_x;
+  internal double m_start_y;
+  internal double m_end_x;
+  internal double m_end_y;
+  internal double m_DPoint2_x;
+  internal double m_DPoint2_y;
+  internal double m_DPoint3_x;
+  internal double m_DPoint3_y;
+  internal int m_Color;
 }

@@ -7,5 +7,14 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 internal struct CDataSunpou
 {
-  private long data;
+  internal CData m_Base;
+  internal CDataSen m_Sen;
+  internal CDataMoji m_Moji;
+  internal ushort m_bSxfMode;
+  internal CDataSen m_SenHo1;
+  internal CDataSen m_SenHo2;
+  internal CDataTen m_Ten1;
+  internal CDataTen m_Ten2;
+  internal CDataTen m_TenHo1;
+  internal CDataTen m_TenHo2;
 }

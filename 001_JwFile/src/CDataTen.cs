@@ -7,5 +7,11 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 64)]
 internal struct CDataTen
 {
-  private long data;
+  internal CData m_Base;
+  internal double m_start_x;
+  internal double m_start_y;
+  internal int m_bKariten;
+  internal int m_nCode;
+  internal double m_radKaitenKaku;
+  internal double m_dBairitsu;
 }

@@ -5,7 +5,9 @@ using System.Runtime.InteropServices;
 /// </summary>
 [NativeCppClass]
 [StructLayout(LayoutKind.Sequential, Size = 32)]
-internal struct CJwwImage
+internal unsafe struct CJwwImage
 {
-  private long data;
+  internal ATL.NativeHandle m_strName;
+  internal byte* m_pBuffer;
+  internal long m_nSize;
 }

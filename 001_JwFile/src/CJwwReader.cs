@@ -5,7 +5,11 @@ using System.Runtime.InteropServices;
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 152)]
 [NativeCppClass]
-public struct CJwwReader
+public unsafe struct CJwwReader
 {
-  private long data;
+  internal CJwwHeader* m_pHeader;
+  internal CObList m_DataList;
+  internal CObList m_DataListList;
+  /// <summary>CJwwImage* items.</summary>
+  internal CObList m_Images;
 }

@@ -4,6 +4,8 @@ namespace JwFile
 {
     public class JwwBlock : JwwData
     {
+        unsafe internal JwwBlock(CDataBlock* p, bool disp) : base((CData*)p, disp) { }
+
         /// <summary>
         /// Overwrites this block item's native data with org's.
         /// </summary>

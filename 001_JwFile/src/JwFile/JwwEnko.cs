@@ -3,6 +3,8 @@ namespace JwFile
 {
     public class JwwEnko : JwwData
     {
+        unsafe internal JwwEnko(CDataEnko* p, bool disp) : base((CData*)p, disp) { }
+
         /// <summary>
         /// Overwrites this arc's native data with org's.
         /// </summary>

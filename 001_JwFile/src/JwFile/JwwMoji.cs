@@ -4,6 +4,8 @@ namespace JwFile
 {
     public class JwwMoji : JwwData
     {
+        unsafe internal JwwMoji(CDataMoji* p, bool disp) : base((CData*)p, disp) { }
+
         /// <summary>
         /// Overwrites this text item's native data with org's.
         /// </summary>

@@ -4,6 +4,8 @@ namespace JwFile
 {
     public class JwwSolid : JwwData
     {
+        unsafe internal JwwSolid(CDataSolid* p, bool disp) : base((CData*)p, disp) { }
+
         /// <summary>
         /// Overwrites this solid's native data with org's.
         /// </summary>

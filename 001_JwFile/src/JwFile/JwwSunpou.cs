@@ -18,6 +18,21 @@ namespace JwFile
         private JwwTen m_TenHo2;
 
         /// <summary>
+        /// The sub-item wrappers point into this dimension's own record and never free it.
+        /// </summary>
+        unsafe internal JwwSunpou(CDataSunpou* p, bool disp) : base((CData*)p, disp)
+        {
+            m_Line = new JwwSen(&p->m_Sen, true);
+            m_Text = new JwwMoji(&p->m_Moji, true);
+            m_SenHo1 = new JwwSen(&p->m_SenHo1, true);
+            m_SenHo2 = new JwwSen(&p->m_SenHo2, true);
+            m_Ten1 = new JwwTen(&p->m_Ten1, true);
+            m_Ten2 = new JwwTen(&p->m_Ten2, true);
+            m_TenHo1 = new JwwTen(&p->m_TenHo1, true);
+            m_TenHo2 = new JwwTen(&p->m_TenHo2, true);
+        }
+
+        /// <summary>
         /// Copies the whole native dimension; the sub-item wrappers keep pointing into this
         /// object's native data.
         /// </summary>

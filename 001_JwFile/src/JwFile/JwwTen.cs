@@ -3,6 +3,8 @@ namespace JwFile
 {
     public class JwwTen : JwwData
     {
+        unsafe internal JwwTen(CDataTen* p, bool disp) : base((CData*)p, disp) { }
+
         /// <summary>
         /// Overwrites this point's native data with org's.
         /// </summary>

@@ -91,6 +91,7 @@ namespace JwFile
 
 			public virtual void Reset()
 			{
+				currentIndex = -1;
 			}
 
 			protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
