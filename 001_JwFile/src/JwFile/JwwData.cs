@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -42,6 +43,52 @@ namespace JwFile
 			Dispose(disposing: true);
 			GC.SuppressFinalize(this);
 			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The item's attributes as text: layer group and layer (hex), pen style/colour/width,
+		/// curve group and flag bits.
+		/// </summary>
+		public string AttribStr()
+		{
+			return string.Format("layer {0:X}-{1:X} pen {2}/{3}/{4} group {5} flag 0x{6:X4}", GLayer, Layer, PenStyle, PenColor, PenWidth, Group, Flag);
+		}
+
+		/// <summary>
+		/// The item's geometry as text (coordinates in paper mm, angles in degrees); with attrib the
+		/// attributes come first.
+		/// </summary>
+		public string DataStr(bool attrib = false)
+		{
+			return attrib ? AttribStr() + " " + GeometryStr() : GeometryStr();
+		}
+
+		public override string ToString()
+		{
+			return DataStr(true);
+		}
+
+		/// <summary>
+		/// The geometry part of DataStr, given by each item class.
+		/// </summary>
+		internal virtual string GeometryStr()
+		{
+			return "";
+		}
+
+		internal static string F(double v)
+		{
+			return v.ToString("0.######", CultureInfo.InvariantCulture);
+		}
+
+		internal static string Pt(double x, double y)
+		{
+			return "(" + F(x) + ", " + F(y) + ")";
+		}
+
+		internal static string Deg(double rad)
+		{
+			return F(rad * 180.0 / Math.PI) + "°";
 		}
 	}
 }

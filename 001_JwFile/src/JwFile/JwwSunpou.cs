@@ -6,7 +6,7 @@ namespace JwFile
     /// A dimension made of a line, a text, two helper lines and four points, each exposed as its
     /// own wrapper.
     /// </summary>
-    public class JwwSunpou : JwwData
+    public partial class JwwSunpou : JwwData
     {
         private JwwSen m_Line;
         private JwwMoji m_Text;
@@ -33,6 +33,16 @@ namespace JwFile
         }
 
         /// <summary>
+        /// A new dimension with default attributes, owned by this wrapper.
+        /// </summary>
+        unsafe public JwwSunpou() : this((CDataSunpou*)Module1.NewData(Module1.KIND_SUNPOU), false) { }
+
+        /// <summary>
+        /// A deep copy of org, owned by this wrapper.
+        /// </summary>
+        unsafe public JwwSunpou(JwwSunpou org) : this((CDataSunpou*)Module1.CloneData(org.m_pData), false) { }
+
+        /// <summary>
         /// Copies the whole native dimension; the sub-item wrappers keep pointing into this
         /// object's native data.
         /// </summary>
@@ -50,5 +60,15 @@ namespace JwFile
         public JwwTen Ten2 { get { return m_Ten2; } }
         public JwwTen TenHojo1 { get { return m_TenHo1; } }
         public JwwTen TenHojo2 { get { return m_TenHo2; } }
+
+        /// <summary>
+        /// SXF mode word, stored from version 420 on.
+        /// </summary>
+        unsafe public int SxfMode { get => ((CDataSunpou*)m_pData)->m_bSxfMode; set => ((CDataSunpou*)m_pData)->m_bSxfMode = (ushort)value; }
+
+        internal override string GeometryStr()
+        {
+            return "line " + m_Line.GeometryStr() + " value \"" + m_Text.Text + "\"";
+        }
     }
 }
