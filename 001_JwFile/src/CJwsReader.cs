@@ -7,5 +7,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 152)]
 public struct CJwsReader
 {
-  private long data;
+  internal unsafe CJwsHeader* m_pHeader;
+  internal CObList m_DataList;
+  internal CObList m_DataListList;
 }

@@ -8,5 +8,8 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 internal struct CJwwClipHeader
 {
-  private double data;
+  /// <summary>The reference point.</summary>
+  internal double m_DPGenten_x;
+  internal double m_DPGenten_y;
+  internal unsafe fixed double m_adScale[16];
 }

@@ -7,5 +7,7 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 public struct CJwwClipReader
 {
-  private long data;
+  internal unsafe CJwwClipHeader* m_pHeader;
+  internal CObList m_DataList;
+  internal CObList m_DataListList;
 }

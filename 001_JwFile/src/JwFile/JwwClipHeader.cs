@@ -11,6 +11,35 @@ namespace JwFile
 		DoubleArray m_Scales;
 
 		/// <summary>
+		/// False for a header owned elsewhere (a reader's), which Dispose leaves alone.
+		/// </summary>
+		bool m_bOwner;
+
+		/// <summary>
+		/// A header of its own: reference point (0, 0), scales 1.
+		/// </summary>
+		internal JwwClipHeader()
+		{
+			m_pHeader = Module1.ConstructJwwClipHeader((CJwwClipHeader*)Module1.@new(144ul));
+			m_bOwner = true;
+			m_Scales = new DoubleArray(m_pHeader->m_adScale, 16);
+		}
+
+		/// <summary>
+		/// Wraps a native header owned elsewhere; this object never frees it.
+		/// </summary>
+		internal JwwClipHeader(CJwwClipHeader* pHeader)
+		{
+			m_pHeader = pHeader;
+			m_Scales = new DoubleArray(m_pHeader->m_adScale, 16);
+		}
+
+		~JwwClipHeader()
+		{
+			Dispose(false);
+		}
+
+		/// <summary>
 		/// Runs the native teardown, then frees 144 bytes. Clearing the pointer makes a second call
 		/// do nothing.
 		/// </summary>
@@ -52,6 +81,11 @@ namespace JwFile
 			set => (*(double*)m_pHeader) = value;
 		}
 
+		public double Origin_y {
+			get => m_pHeader->m_DPGenten_y;
+			set => m_pHeader->m_DPGenten_y = value;
+		}
+
 		public DoubleArray Scales => m_Scales;
 
 		internal CJwwClipHeader* GetNativeHeader()
@@ -62,6 +96,8 @@ namespace JwFile
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
 		{
+			if (!m_bOwner)
+				m_pHeader = null;
 			DeleteNativeHeader();
 		}
 
