@@ -88,6 +88,7 @@ namespace JwFile
             // If allocation returns null the header pointer stays null, and later calls that pass
             // it to native code will receive null.
             m_pHeader = pNew != null ? Module1.ConstructJwwHeader(pNew) : null;
+            m_bOwner = true;
             InitArrays();
         }
         /// <summary>
