@@ -4,7 +4,7 @@ using System.Windows.Media.Animation;
 
 namespace JwViewer
 {
-	using JwFile = ControlLibrary.JwFile;
+	using JwFile = global::JwFile;
 
 	/// <summary>
 	/// GridLengthをアニメーションするクラス

@@ -865,7 +865,7 @@ public class JwModifyString
 			case 'S':   return ConvValue(key[0], out str, now.Second);
             case 'w':   str = s_vWeekJP[(int)now.DayOfWeek];                break;
 			// Shows the drawing time in seconds as hours and minutes.
-			case 'T':	{ int iSec = DrawContext.DrawTime; TimeSpan ts = new TimeSpan(0, 0, iSec); str = $"{ts:%h} : {ts:%m}";	}	break;
+			case 'T':	{ int iSec = DrawContext.DrawTime; TimeSpan ts = new TimeSpan(0, 0, iSec); str = $"{(int)ts.TotalHours} : {ts:%m}";	}	break;
 			case 'F':	str = DrawContext.FilePath;										break;
 
 			case 'f':

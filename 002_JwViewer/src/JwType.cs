@@ -127,7 +127,7 @@ namespace JwViewer
             Memo = header.Memo;
             DrawTime = 0;
             PaperSize = Helpers.GetPaperSize( header.Zumen);
-            WriteScale = header.Scales[header.WriteGLay % 16];
+            WriteScale = header.Scales[(header.WriteGLay >> 4) & 0x0f];
 
             SetColorTable();
             SetLinetypeTable();
@@ -251,10 +251,9 @@ namespace JwViewer
         /// </summary>
         public static DashStyle CreateDashStyle(uint D, int L, int P)
         {
-            // Only these widths are accepted. Any other value throws, so SetLinetypeTable fails on
-            // a header holding another width.
-            if (L != 4 && L != 8 && L != 16 && L != 32)
-                throw new ArgumentException("L must be 4, 8, 16, or 32");
+            // A slot with no width or pitch (0 in an unset slot) has no pattern and draws solid.
+            if (L < 1 || 32 < L || P < 1)
+                return DashStyles.Solid;
 
             var bits = Enumerable.Range(0, L)
                 .Select(i => (D >> (L - 1 - i)) & 1)

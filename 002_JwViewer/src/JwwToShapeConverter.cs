@@ -3,7 +3,7 @@ using System.IO.Compression;
 
 namespace JwViewer
 {
-	using JwFile = ControlLibrary.JwFile;
+	using JwFile = global::JwFile;
 	using JwShape = JwViewer.Shape;
 	/// <summary>
 	/// JwwデータをShapeに変換するClass

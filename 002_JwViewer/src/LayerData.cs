@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 namespace JwViewer
 {
-	using JwFile = ControlLibrary.JwFile;
+	using JwFile = global::JwFile;
 	using JwShape = JwViewer.Shape;
 
 	/// <summary>
@@ -96,8 +96,8 @@ namespace JwViewer
 			{
 				this.GScales[i]      = header.Scales[i];
 
-				this.GLayStatus[i]   = header.GLay[i];
-				if ((1 == header.GLay[i]) && (1 == header.SearchGLay[i]))
+				this.GLayStatus[i]   = header.GlobalLayer[i];
+				if ((1 == header.GlobalLayer[i]) && (1 == header.SearchGLay[i]))
 					this.GLayStatus[i] = 2;
 
 				this.GLayName[i]   = header.StrGLayName[i];

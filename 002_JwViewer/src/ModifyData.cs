@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using JwFile = ControlLibrary.JwFile;
 
 namespace JwViewer
 {

@@ -14,6 +14,7 @@ namespace JwViewer
     /// </summary>
     public enum SPECIALSTR
     {
+        NONE = 0,
         UPPER = 1,
         DOWN = 2,
         CENTER = 3,

@@ -68,11 +68,11 @@ namespace JwViewer.Shape
                 m_Data.Text);
         }
         /// <summary>
-        /// Returns the held record itself, not a copy.
+        /// Written as a text record is: a copy, less the JWC offset in a JWC drawing.
         /// </summary>
         public override JwwData CreateJwwData()
         {
-            return m_Data;
+            return new JwwTextShape(m_Data).CreateJwwData();
         }
     }
 }

@@ -198,7 +198,8 @@ namespace JwViewer.Shape
 
         public override JwwData CreateJwwData()
         {
-            return m_Data;
+            // Written as a text record is: a copy, less the JWC offset in a JWC drawing.
+            return new JwwTextShape(m_Data).CreateJwwData();
         }
 
         public ImageSource GetImage()
@@ -285,9 +286,8 @@ namespace JwViewer.Shape
             if (Info == null)
                 return false;
 
-            // GetBuffer can include unused capacity past the stream's length, and the whole buffer
-            // is kept as the image bytes.
-            Bytes = ms.GetBuffer();
+            // ToArray copies the stream's length only, so no unused capacity is kept as image bytes.
+            Bytes = ms.ToArray();
 
             return true;
         }

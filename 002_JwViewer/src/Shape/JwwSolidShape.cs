@@ -209,10 +209,10 @@ namespace JwViewer.Shape
                         }
                         else if (0 == m_Data.DPoint3_y) {
                             // p2(P) - p3(rx)の角度
-                            Point p3c = new Point(center.X + rx * Math.Cos(-dPoint2_y), center.Y - rx * Math.Sin(-dPoint2_y));
+                            Point p3c = new Point(center.X + rx * Math.Cos(-dPoint2_y), center.Y - rxry * Math.Sin(-dPoint2_y));
 
                             // p2(P)-p3(rx)-p3(c)の角度
-                            Point p3c2c = new Point(center.X + rx * Math.Cos(-(dPoint2_y + dPoint3_x)), center.Y - rx * Math.Sin(-(dPoint2_y + dPoint3_x)));
+                            Point p3c2c = new Point(center.X + rx * Math.Cos(-(dPoint2_y + dPoint3_x)), center.Y - rxry * Math.Sin(-(dPoint2_y + dPoint3_x)));
                             var geometry = new StreamGeometry();
                             using (var context = geometry.Open())
                             {
@@ -223,7 +223,7 @@ namespace JwViewer.Shape
                                 context.LineTo(p3c, true, false);
 
                                 // p3(rx) - p3の円弧
-                                context.ArcTo(p3c2c, new Size(rx, rx), 0, Math.PI < Math.Abs(dPoint3_x), SweepDirection.Clockwise, true, false);
+                                context.ArcTo(p3c2c, new Size(rx, rxry), 0, Math.PI < Math.Abs(dPoint3_x), 0 < dPoint3_x ? SweepDirection.Clockwise : SweepDirection.Counterclockwise, true, false);
 
                                 // p3 - center の直線
                                 context.LineTo(center, true, false);
