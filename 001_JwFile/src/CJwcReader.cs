@@ -5,7 +5,8 @@ using System.Runtime.InteropServices;
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 72)]
 [NativeCppClass]
-public struct CJwcReader
+public unsafe struct CJwcReader
 {
-  private long data;
+  internal CJwcReaderBase m_Base;
+  internal CJwcHeader* m_pHeader;
 }

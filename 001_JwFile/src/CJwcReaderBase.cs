@@ -7,5 +7,6 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 64)]
 internal struct CJwcReaderBase
 {
-  private long data;
+  /// <summary>XData* records, owned by the reader.</summary>
+  internal CObList m_DataList;
 }

@@ -6,7 +6,10 @@ using System.Runtime.InteropServices;
 [UnsafeValueType]
 [NativeCppClass]
 [StructLayout(LayoutKind.Sequential, Size = 408)]
-internal struct CJwkHeader
+internal unsafe struct CJwkHeader
 {
-  private long data;
+  /// <summary>Scale denominator per group: the figure's one scale (CSV field 8) in all sixteen.</summary>
+  internal fixed double m_adScale[16];
+  /// <summary>Per group, bit n set when a record lies on layer n of that group.</summary>
+  internal fixed uint m_anLayerData[16];
 }

@@ -5,7 +5,9 @@ using System.Runtime.InteropServices;
 /// </summary>
 [NativeCppClass]
 [StructLayout(LayoutKind.Sequential, Size = 80)]
-public struct CJwkReader
+public unsafe struct CJwkReader
 {
-  private long data;
+  internal CJwcReaderBase m_Base;
+  /// <summary>Handed to the JwkHeader wrapper, which deletes it.</summary>
+  internal CJwkHeader* m_pHeader;
 }

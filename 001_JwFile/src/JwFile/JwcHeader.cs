@@ -46,6 +46,7 @@ namespace JwFile
 				Module1.xv((void*)memory);
 				throw;
 			}
+			m_bOwner = true;
 			// Runs only once a header exists, because the array views point into it.
 			InitArrays();
 		}

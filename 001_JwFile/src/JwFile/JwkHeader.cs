@@ -13,6 +13,8 @@ namespace JwFile
 
 		void initArrays()
 		{
+			m_Scales = new DoubleArray(m_pHeader->m_adScale, 16);
+			m_aLayerData = new UIntArray(m_pHeader->m_anLayerData, 16);
 		}
 
 		internal JwkHeader()
@@ -30,6 +32,7 @@ namespace JwFile
 				Module1.delete((void*)memory, 408ul);
 				throw;
 			}
+			initArrays();
 		}
 
 		/// <summary>
@@ -38,6 +41,7 @@ namespace JwFile
 		internal JwkHeader(CJwkHeader* pHeader)
 		{
 			m_pHeader = pHeader;
+			initArrays();
 		}
 
 		/// <summary>
@@ -57,6 +61,10 @@ namespace JwFile
 		}
 
 		public UIntArray LayerData => m_aLayerData;
+		/// <summary>
+		/// Scale denominator per layer group.
+		/// </summary>
+		public DoubleArray Scales => m_Scales;
 
 		internal CJwkHeader* GetNativeHeader()
 		{
@@ -67,6 +75,11 @@ namespace JwFile
 		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
 		{
 			DeleteNativeHeader();
+		}
+
+		~JwkHeader()
+		{
+			Dispose(false);
 		}
 
 		public void Dispose()
