@@ -32,7 +32,8 @@ namespace JwViewer.Shape
         }
 
         /// <summary>
-        /// Empty while the definition is not in BlockEntities yet.
+        /// Empty while the definition is not in BlockEntities yet; a nested insert is measured
+        /// again, since its definition may have come after the one holding it.
         /// </summary>
         public Rect GetBounds()
         {
@@ -42,7 +43,7 @@ namespace JwViewer.Shape
             {
                 foreach (JwShape shape in entity.Shapes)
                 {
-                    bounds.Union(shape.Bounds);
+                    bounds.Union((shape is JwwBlockShape block) ? block.GetBounds() : shape.Bounds);
                 }
             }
             return bounds.IsEmpty ? bounds : Rect.Transform(bounds, Transform);
