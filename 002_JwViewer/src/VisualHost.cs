@@ -49,6 +49,7 @@ namespace JwViewer
             Trace = trace;
             Selected = null;
             m_Hidden.Clear();
+            m_Dirty.Clear();
             m_Groups.Clear();
             m_Layers.Clear();
             m_Visuals.Clear();
@@ -83,7 +84,7 @@ namespace JwViewer
             using var dc = m_Layers[key].RenderOpen();
             foreach (var s in m_Groups[key])
                 if (!m_Hidden.Contains(s))
-                    Draw(dc, s, null);
+                    Draw(dc, s);
         }
 
         private void RenderSelect()
@@ -94,7 +95,7 @@ namespace JwViewer
             DrawContext.Select = true;
             try
             {
-                Draw(dc, Selected, null);
+                Draw(dc, Selected);
                 Selected.Border(dc);
             }
             finally { DrawContext.Select = false; }
@@ -104,33 +105,27 @@ namespace JwViewer
         /// Draws one shape through its own drawing method. A remnant image (JwwHatchShape) has none
         /// and shows its frame, unless Settings.ImageOrder leaves remnants undrawn.
         /// </summary>
-        public static void Draw(DrawingContext dc, JwShape s, TransformGroup? group)
+        public static void Draw(DrawingContext dc, JwShape s)
         {
             switch (s)
             {
-                case JwwDotShape d: d.Set(dc, group); break;
-                case JwwTextShape t: t.Set(dc, group); break;
-                case JwwSolidShape so: so.Set(dc, group); break;
-                case JwwDimShape di: di.Set(dc, group); break;
-                case JwwImageShape im: im.Set(dc, group); break;
-                case JwwBlockShape b: b.Set(dc, group); break;
-                case JwwLineShape l: Stroke(dc, s, l.Add, group); break;
-                case JwwArcShape a: Stroke(dc, s, a.Add, group); break;
-                case JwwHatchShape h when !Settings.Default.ImageOrder:
-                    if (group != null) dc.PushTransform(group);
-                    h.Border(dc);
-                    if (group != null) dc.Pop();
-                    break;
+                case JwwDotShape d: d.Set(dc, null!); break;
+                case JwwTextShape t: t.Set(dc, null!); break;
+                case JwwSolidShape so: so.Set(dc, null!); break;
+                case JwwDimShape di: di.Set(dc, null!); break;
+                case JwwImageShape im: im.Set(dc, null!); break;
+                case JwwBlockShape b: b.Set(dc, null!); break;
+                case JwwLineShape l: Stroke(dc, s, l.Add); break;
+                case JwwArcShape a: Stroke(dc, s, a.Add); break;
+                case JwwHatchShape h when !Settings.Default.ImageOrder: h.Border(dc); break;
             }
         }
 
-        private static void Stroke(DrawingContext dc, JwShape s, Action<StreamGeometryContext> add, TransformGroup? group)
+        private static void Stroke(DrawingContext dc, JwShape s, Action<StreamGeometryContext> add)
         {
             var geo = new StreamGeometry();
             using (var ctx = geo.Open())
                 add(ctx);
-            if (group != null)
-                geo.Transform = group;
             geo.Freeze();
             dc.DrawGeometry(null, DrawContext.PenColor(s.Color, s.Style, s.Width), geo);
         }
@@ -151,7 +146,7 @@ namespace JwViewer
                 return;
             int key = Trace ? shape.ShapeType : shape.Layer;
             if (m_Layers.ContainsKey(key) && m_Dirty.Add(key) && m_Dirty.Count == 1)
-                Dispatcher.BeginInvoke(() =>
+                Dispatcher.InvokeAsync(() =>
                 {
                     foreach (var k in m_Dirty)
                         Render(k);
