@@ -280,8 +280,6 @@ public partial class MainWindow : Window
         m_Layer.ChangeStatus(item, Host);
         item.OnPropertyChanged(nameof(TreeSource.Mark));
         m_History = Settings.Default.View.History.Count - 1;
-        if (4 <= item.Status)
-            ShowInfo();
     }
 
     private void OnStop(object sender, RoutedEventArgs e) => m_Stop = true;
