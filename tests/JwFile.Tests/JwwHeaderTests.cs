@@ -3,6 +3,7 @@ using System.Text;
 using JwFile;
 using Xunit;
 
+[Collection("MBCS switch")]
 public class JwwHeaderTests
 {
 	/// <summary>
@@ -100,9 +101,10 @@ public class JwwHeaderTests
 	[InlineData(420u, false)]
 	[InlineData(600u, false)]
 	[InlineData(700u, true)]
-	public void ReadsTheHeaderOfEachVersion(uint version, bool unicode)
+	public void ReadsTheHeaderOfEachVersionAndWritesItBack(uint version, bool unicode)
 	{
-		using var r = Read(Build(version, unicode));
+		byte[] file = Build(version, unicode);
+		using var r = Read(file);
 		JwwHeader h = r.Header;
 		Assert.Equal((version, "メモ\r\nmemo", 2, 5, 82), (h.Version, h.Memo, h.Zumen, h.WriteGLay, h.DrawTime));
 		Assert.Equal((50.0, 1.0, 3u, 2u), (h.Scales[5], h.Scales[4], h.Layer[5][7], h.Layer[5][6]));
@@ -113,6 +115,18 @@ public class JwwHeaderTests
 		Assert.Equal(version >= 420 ? 2.5 : 0.0, h.UDLTypePitch_SXF[32][9]);
 		Assert.Equal(version >= 420 ? "" : "red", h.UDColorName_SXF[2]);
 		Assert.Empty(r.DataList);
+
+		using var w = new JwwWriter();
+		w.InitHeader(r.Header);
+		w.Header.MBCS = !unicode;
+		try
+		{
+			Assert.Equal(file, w.ToArray());
+		}
+		finally
+		{
+			w.Header.MBCS = true;
+		}
 	}
 
 	[Fact]
