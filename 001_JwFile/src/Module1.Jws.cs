@@ -62,7 +62,7 @@ internal static unsafe partial class Module1
   }
 
   /// <summary>The data version, which also sets the archive's; below 230 is no JWW data, above 700 is unknown.</summary>
-  static void SerializeVersion(JwArchive ar, ref uint version)
+  internal static void SerializeVersion(JwArchive ar, ref uint version)
   {
     ar.X(ref version);
     if (version < 230)

@@ -209,13 +209,8 @@ internal static unsafe partial class Module1
     byte[] sig = ar.Bytes(s_JwwSignature, 8);
     if (!sig.AsSpan().SequenceEqual(s_JwwSignature))
       throw new InvalidDataException("Not a JWW file.");
-    ar.X(ref p->m_nVersion);
+    SerializeVersion(ar, ref p->m_nVersion);
     uint v = p->m_nVersion;
-    if (v > 700)
-      throw new NotSupportedException("JWW data version " + v + " is newer than 700, the latest known.");
-    if (v < 230)
-      throw new InvalidDataException("JWW data version " + v + " is older than 230, the first.");
-    ar.Version = v;
     // A: memo, paper, layer groups and layers.
     ar.X(&p->m_strMemo);
     ar.X(ref p->m_nZumen);

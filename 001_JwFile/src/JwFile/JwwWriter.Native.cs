@@ -38,25 +38,19 @@ namespace JwFile
         unsafe public byte[] ToArray()
         {
             JwArchive ar = new JwArchive(m_Header.Version);
-            CObList data = default, blocks = default, images = default;
+            CObList images = default;
             try
             {
-                foreach (JwwData d in m_DataList)
-                    Module1.ListAdd(&data, d.m_pData);
-                foreach (JwwDataList d in m_DataListList)
-                    Module1.ListAdd(&blocks, d.m_pData);
                 foreach (JwwImage i in m_Images)
                     Module1.ListAdd(&images, i.m_pImage);
                 Module1.SerializeJwwHeader(ar, m_Header.GetNativeHeader());
-                ar.List(&data);
-                ar.List(&blocks);
+                Module1.StoreList(ar, m_DataList);
+                Module1.StoreList(ar, m_DataListList);
                 if (ar.Version >= 700)
                     Module1.SerializeImages(ar, &images);
             }
             finally
             {
-                Module1.ListFree(&data, false);
-                Module1.ListFree(&blocks, false);
                 Module1.ListFree(&images, false);
             }
             GC.KeepAlive(this);
