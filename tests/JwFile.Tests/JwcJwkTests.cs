@@ -3,8 +3,16 @@ using JwFile;
 using Xunit;
 
 /// <summary>.jwc and .jwk files built byte by byte from shared/formats JWC.md and JWK.md.</summary>
-public class JwcJwkTests
+public class JwcJwkTests : IDisposable
 {
+	static readonly List<string> s_files = new();
+
+	public void Dispose()
+	{
+		s_files.ForEach(File.Delete);
+		s_files.Clear();
+	}
+
 	/// <summary>A text block: Shift-JIS text, NUL, spaces, LF in the last byte.</summary>
 	static byte[] Block(string text)
 	{
@@ -84,6 +92,7 @@ public class JwcJwkTests
 	{
 		var path = Path.GetTempFileName();
 		File.WriteAllBytes(path, d);
+		s_files.Add(path);
 		return path;
 	}
 

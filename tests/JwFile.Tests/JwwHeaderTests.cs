@@ -79,21 +79,7 @@ public class JwwHeaderTests
 		return m.ToArray();
 	}
 
-	static JwwReader Read(byte[] file)
-	{
-		string path = Path.GetTempFileName();
-		File.WriteAllBytes(path, file);
-		var r = new JwwReader();
-		try
-		{
-			r.Read(path);
-		}
-		finally
-		{
-			File.Delete(path);
-		}
-		return r;
-	}
+	static JwwReader Read(byte[] file) => JwFile.Tests.JwwReadWriteTests.Read(file);
 
 	[Theory]
 	[InlineData(230u, false)]

@@ -84,7 +84,7 @@ public class JwwReadWriteTests : IDisposable
             .W(1).Obj("CDataSen").Base().F(0, 0, 1, 1)
         .Bytes();
 
-    static JwwReader Read(byte[] data)
+    internal static JwwReader Read(byte[] data)
     {
         string path = Path.GetTempFileName();
         File.WriteAllBytes(path, data);
