@@ -99,6 +99,11 @@ namespace JwViewer
 							var jis = new JwShape.JwwImageShape(js);
 							if (jis.Setup(dst))
 								return jis;
+						}else{
+							// Stored uncompressed: the bytes are the image file itself.
+							var jis = new JwShape.JwwImageShape(js);
+							if (jis.Setup(new MemoryStream(image.Buffer)))
+								return jis;
 						}
 					}catch( System.Exception ){
 						;
