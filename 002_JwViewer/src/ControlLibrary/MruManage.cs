@@ -106,14 +106,6 @@ public class MruManage {
     }
 
     /// <summary>
-    /// Takes the file off the list, e.g. when it can no longer be opened.
-    /// </summary>
-    public void Remove(string file) {
-        var entry = Find(file);
-        if (entry != null) List.Remove(entry);
-    }
-
-    /// <summary>
     /// Sets the thumbnail of a listed file; unlisted files are ignored.
     /// </summary>
     public void SetThumbFile(string file, string pngPath) {
