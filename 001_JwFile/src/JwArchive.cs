@@ -37,8 +37,6 @@ internal sealed unsafe class JwArchive
     m_out = new MemoryStream();
   }
 
-  internal int Position => IsStoring ? (int)m_out.Length : m_pos;
-  internal int Length => IsStoring ? (int)m_out.Length : m_buf.Length;
   internal byte[] ToArray() => m_out.ToArray();
 
   internal byte[] Bytes(byte[] data, int count)

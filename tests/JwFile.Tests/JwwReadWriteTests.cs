@@ -122,6 +122,8 @@ public class JwwReadWriteTests : IDisposable
         var def = Assert.Single(r.DataListList);
         Assert.Equal((7, "b", new DateTime(2001, 9, 9, 1, 46, 40)), (def.Number, def.Name, def.Time));
         Assert.IsType<JwwSen>(Assert.Single(def.DataList));
+        Assert.True(def.EnumerateShape(d => d is JwwSen));
+        Assert.False(def.EnumerateShape(d => false));
     }
 
     [Theory]
