@@ -325,7 +325,8 @@ namespace JwViewer.Shape
                         var geometry = new StreamGeometry();
                         using (var context = geometry.Open())
                         {
-                            Helpers.Circle(context, center, rx, false, 0);
+                            // A full ellipse keeps its flatness; for a circle rxry equals rx.
+                            Helpers.Ellipes(context, center, rx, rxry, 0, false, 0, true);
                         }
                         setGroup(geometry);
                         geometry.Freeze();
