@@ -33,15 +33,9 @@ internal static unsafe partial class Module1
   {
     if (dst == src)
       return;
-    for (int i = 0; i < 273; i++)
-      FreeString(&JwcStrings(dst)[i]);
+    Strings(JwcStrings(dst), 273, true);
     *dst = *src;
-    for (int i = 0; i < 273; i++)
-    {
-      string s = GetString(&JwcStrings(src)[i]);
-      JwcStrings(dst)[i] = default;
-      SetString(&JwcStrings(dst)[i], s);
-    }
+    Strings(JwcStrings(dst), 273, false);
   }
 
   /// <summary>Frees the header with its strings.</summary>
@@ -49,8 +43,7 @@ internal static unsafe partial class Module1
   {
     if (p == null)
       return;
-    for (int i = 0; i < 273; i++)
-      FreeString(&JwcStrings(p)[i]);
+    Strings(JwcStrings(p), 273, true);
     NativeMemory.Free(p);
   }
 

@@ -152,26 +152,11 @@ internal static unsafe partial class Module1
   /// <summary>Frees (free set) or duplicates (after a byte copy) every string of the header.</summary>
   static void HeaderStrings(CJwwHeader* p, bool free)
   {
-    HeaderStrings(&p->m_strMemo, 1, free);
-    HeaderStrings((ATL.NativeHandle*)p->m_aStrLayName, 256, free);
-    HeaderStrings((ATL.NativeHandle*)p->m_aStrGLayName, 16, free);
-    HeaderStrings((ATL.NativeHandle*)p->m_astrUDColorName_SXF, 257, free);
-    HeaderStrings((ATL.NativeHandle*)p->m_astrUDLTypeName_SXF, 33, free);
-  }
-
-  static void HeaderStrings(ATL.NativeHandle* h, int n, bool free)
-  {
-    for (int i = 0; i < n; i++)
-    {
-      string s = free ? null : GetString(h + i);
-      if (free)
-        FreeString(h + i);
-      else
-      {
-        h[i] = default;
-        SetString(h + i, s);
-      }
-    }
+    Strings(&p->m_strMemo, 1, free);
+    Strings((ATL.NativeHandle*)p->m_aStrLayName, 256, free);
+    Strings((ATL.NativeHandle*)p->m_aStrGLayName, 16, free);
+    Strings((ATL.NativeHandle*)p->m_astrUDColorName_SXF, 257, free);
+    Strings((ATL.NativeHandle*)p->m_astrUDLTypeName_SXF, 33, free);
   }
 
   /// <summary>Deep copy of src over dst: dst's strings are freed, src's duplicated.</summary>

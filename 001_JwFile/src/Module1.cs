@@ -55,6 +55,25 @@ internal static unsafe partial class Module1
     h->m_psz = null;
   }
 
+  /// <summary>
+  /// Frees n consecutive strings, or (free false) gives them their own copies after a byte copy of
+  /// the struct holding them.
+  /// </summary>
+  internal static void Strings(ATL.NativeHandle* h, int n, bool free)
+  {
+    for (int i = 0; i < n; i++)
+    {
+      string s = free ? null : GetString(h + i);
+      if (free)
+        FreeString(h + i);
+      else
+      {
+        h[i] = default;
+        SetString(h + i, s);
+      }
+    }
+  }
+
   internal static void ListAdd(CObList* list, void* item)
   {
     if (list->m_nCount == list->m_nCapacity)
@@ -121,8 +140,7 @@ internal static unsafe partial class Module1
     switch ((int)p->m_nKind)
     {
       case KIND_MOJI:
-        FreeString(&((CDataMoji*)p)->m_strFontName);
-        FreeString(&((CDataMoji*)p)->m_string);
+        Strings(&((CDataMoji*)p)->m_strFontName, 2, true);
         break;
       case KIND_SUNPOU:
         FreeOwned(&((CDataSunpou*)p)->m_Moji.m_Base);
@@ -140,23 +158,16 @@ internal static unsafe partial class Module1
     switch ((int)p->m_nKind)
     {
       case KIND_MOJI:
-        CDataMoji* m = (CDataMoji*)p;
-        string font = GetString(&m->m_strFontName), text = GetString(&m->m_string);
-        m->m_strFontName = default;
-        m->m_string = default;
-        SetString(&m->m_strFontName, font);
-        SetString(&m->m_string, text);
+        Strings(&((CDataMoji*)p)->m_strFontName, 2, false);
         break;
       case KIND_SUNPOU:
         DuplicateOwned(&((CDataSunpou*)p)->m_Moji.m_Base);
         break;
       case KIND_LIST:
         CDataList* l = (CDataList*)p;
-        string name = GetString(&l->m_strName);
         CObList src = l->m_DataList;
-        l->m_strName = default;
         l->m_DataList = default;
-        SetString(&l->m_strName, name);
+        Strings(&l->m_strName, 1, false);
         for (int i = 0; i < src.m_nCount; i++)
           ListAdd(&l->m_DataList, CloneData((CData*)src.m_pItems[i]));
         break;
