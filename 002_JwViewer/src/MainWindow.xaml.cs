@@ -192,7 +192,7 @@ public partial class MainWindow : Window
             Settings.Default.MRUManage.Add(path);
             Title = $"{Path.GetFileName(path)} - {Properties.Resources.AppName}";
             Info.Text = string.Empty;
-            Status.Text = string.Format(Properties.Resources.M_TotalData, sw.Elapsed.TotalSeconds, new FileInfo(path).Length / 1024, m_All.Count)
+            Status.Text = string.Format(Properties.Resources.M_TotalData.Replace("{ ", "{{ ").Replace(" }", " }}"), sw.Elapsed.TotalSeconds, new FileInfo(path).Length / 1024, m_All.Count)
                 + (Settings.Default.ImageOrder && m_All.Any(s => s is JwwHatchShape) ? " " + Properties.Resources.W_NoImage.ReplaceLineEndings(" ") : string.Empty);
         }
         catch (Exception ex)
