@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 internal unsafe struct CJwwHeader
 {
-  // The settings of a drawing in file order (JWW.md 2.2); values the file interleaves per entry are
+  // The settings of a drawing in file order; values the file interleaves per entry are
   // kept as one array per value. String arrays are fixed buffers of ATL.NativeHandle (8 bytes each).
   internal uint m_nVersion;
   internal uint m_nZumen;

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 
 /// <summary>
-/// The DOS formats: .jwc drawings and .jwk figures (shared/formats JWC.md, JWK.md), their headers,
+/// The DOS formats: .jwc drawings and .jwk figures, their headers,
 /// records and the conversion of a record into a JWW record.
 /// </summary>
 internal static unsafe partial class Module1
@@ -119,7 +119,7 @@ internal static unsafe partial class Module1
   }
 
   /// <summary>
-  /// Reads n records of one kind at pos (the layouts of JWC.md §6, shared by .jwk files). A text's
+  /// Reads n records of one kind at pos (the .jwc record layouts, shared by .jwk files). A text's
   /// string is found at its pool reference less poolBase, or else after the previous text's string;
   /// its sizes and pen come from the drawing's presets (h), or 2 mm and pen 1 without them.
   /// </summary>
@@ -187,7 +187,7 @@ internal static unsafe partial class Module1
   /// <summary>
   /// Reads a .jwc drawing into r: header with names, memo, states, scales, presets and temporary
   /// points; then the lines, arcs, texts and points, and the temporary points as points. Converted
-  /// coordinates are paper mm from the sheet centre (JWC.md §9) plus JwcOffset.
+  /// coordinates are paper mm from the sheet centre plus JwcOffset.
   /// </summary>
   internal static void ReadJwc(byte[] d, CJwcReader* r, ProgressHandler progress)
   {

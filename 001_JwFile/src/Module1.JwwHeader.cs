@@ -186,8 +186,8 @@ internal static unsafe partial class Module1
   }
 
   /// <summary>
-  /// The signature, the data version (which sets the archive's; 230..700) and the header fields as
-  /// JWW.md 2.2 lays them out, in both directions.
+  /// The signature, the data version (which sets the archive's; 230..700) and the header fields in
+  /// file order, in both directions.
   /// </summary>
   internal static void SerializeJwwHeader(JwArchive ar, CJwwHeader* p)
   {

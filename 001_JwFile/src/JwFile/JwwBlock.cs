@@ -2,7 +2,7 @@ using System;
 
 namespace JwFile
 {
-    public partial class JwwBlock : JwwData
+    public class JwwBlock : JwwData
     {
         unsafe internal JwwBlock(CDataBlock* p, bool disp) : base((CData*)p, disp) { }
 

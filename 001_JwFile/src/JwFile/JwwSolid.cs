@@ -2,7 +2,7 @@ using System;
 
 namespace JwFile
 {
-    public partial class JwwSolid : JwwData
+    public class JwwSolid : JwwData
     {
         unsafe internal JwwSolid(CDataSolid* p, bool disp) : base((CData*)p, disp) { }
 

@@ -6,7 +6,7 @@ namespace JwFile
     /// A dimension made of a line, a text, two helper lines and four points, each exposed as its
     /// own wrapper.
     /// </summary>
-    public partial class JwwSunpou : JwwData
+    public class JwwSunpou : JwwData
     {
         private JwwSen m_Line;
         private JwwMoji m_Text;
@@ -60,11 +60,6 @@ namespace JwFile
         public JwwTen Ten2 { get { return m_Ten2; } }
         public JwwTen TenHojo1 { get { return m_TenHo1; } }
         public JwwTen TenHojo2 { get { return m_TenHo2; } }
-
-        /// <summary>
-        /// SXF mode word, stored from version 420 on.
-        /// </summary>
-        unsafe public int SxfMode { get => ((CDataSunpou*)m_pData)->m_bSxfMode; set => ((CDataSunpou*)m_pData)->m_bSxfMode = (ushort)value; }
 
         internal override string GeometryStr()
         {
