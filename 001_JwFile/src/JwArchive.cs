@@ -64,10 +64,8 @@ internal sealed unsafe class JwArchive
 
   internal void X(ref byte v) { fixed (byte* p = &v) Raw(p, 1); }
   internal void X(ref ushort v) { fixed (ushort* p = &v) Raw(p, 2); }
-  internal void X(ref short v) { fixed (short* p = &v) Raw(p, 2); }
   internal void X(ref int v) { fixed (int* p = &v) Raw(p, 4); }
   internal void X(ref uint v) { fixed (uint* p = &v) Raw(p, 4); }
-  internal void X(ref float v) { fixed (float* p = &v) Raw(p, 4); }
   internal void X(ref double v) { fixed (double* p = &v) Raw(p, 8); }
   internal void X(double* p, int n) { Raw(p, n * 8); }
   internal void X(uint* p, int n) { Raw(p, n * 4); }

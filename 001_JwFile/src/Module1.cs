@@ -163,14 +163,6 @@ internal static unsafe partial class Module1
       case KIND_SUNPOU:
         DuplicateOwned(&((CDataSunpou*)p)->m_Moji.m_Base);
         break;
-      case KIND_LIST:
-        CDataList* l = (CDataList*)p;
-        CObList src = l->m_DataList;
-        l->m_DataList = default;
-        Strings(&l->m_strName, 1, false);
-        for (int i = 0; i < src.m_nCount; i++)
-          ListAdd(&l->m_DataList, CloneData((CData*)src.m_pItems[i]));
-        break;
     }
   }
 
@@ -203,7 +195,6 @@ internal static unsafe partial class Module1
     dst->m_nKind = kind;
   }
 
-  internal static void CopyDataSen(CDataSen* dst, CDataSen* src) => CopyData((CData*)dst, (CData*)src);
   internal static void CopyDataEnko(CDataEnko* dst, CDataEnko* src) => CopyData((CData*)dst, (CData*)src);
   internal static void CopyDataTen(CDataTen* dst, CDataTen* src) => CopyData((CData*)dst, (CData*)src);
   internal static void CopyDataMoji(CDataMoji* dst, CDataMoji* src) => CopyData((CData*)dst, (CData*)src);

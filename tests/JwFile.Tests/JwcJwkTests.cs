@@ -1,8 +1,8 @@
-using System.IO;
-using JwFile;
 using Xunit;
 
-/// <summary>.jwc and .jwk files built byte by byte from shared/formats JWC.md and JWK.md.</summary>
+namespace JwFile.Tests;
+
+/// <summary>.jwc and .jwk files built byte by byte in the DOS formats' layouts.</summary>
 public class JwcJwkTests : IDisposable
 {
 	static readonly List<string> s_files = new();
@@ -32,8 +32,8 @@ public class JwcJwkTests : IDisposable
 		w.Write(a);
 	}
 
-	static void F(BinaryWriter w, params float[] v) { foreach (var x in v) w.Write(x); }
-	static void B(BinaryWriter w, params byte[] v) => w.Write(v);
+	static void Floats(BinaryWriter w, params float[] v) { foreach (var x in v) w.Write(x); }
+	static void Bytes(BinaryWriter w, params byte[] v) => w.Write(v);
 
 	/// <summary>
 	/// A3 drawing, profile byte p, scales as floats or words: a line, an arc, a text, a point, one
@@ -51,21 +51,21 @@ public class JwcJwkTests : IDisposable
 		w.Write(Block("0.5"));
 		w.Write(Block("4000:0000,4000:0005"));
 		for (int i = 0; i < 202; i++)
-			F(w, i % 101 == 1 ? 259f : 0f);
+			Floats(w, i % 101 == 1 ? 259f : 0f);
 		for (int i = 0; i < 101; i++)
-			B(w, (byte)(i == 1 ? 0x12 : 0));
+			Bytes(w, (byte)(i == 1 ? 0x12 : 0));
 		foreach (int v in new[] { 2, 30, 40, 5 })
 			for (int i = 0; i < 11; i++)
 				w.Write((ushort)(i == 3 ? v : 0));
 		for (int g = 0; g < 16; g++)
-			if (floats) F(w, g + 1); else w.Write((ushort)(g + 1));
+			if (floats) Floats(w, g + 1); else w.Write((ushort)(g + 1));
 		for (int i = 0; i < 560; i++)
-			B(w, (byte)(i == 2 ? 3 : i < 288 ? 1 : i == 288 + 35 ? 1 : i < 544 ? 0 : (i - 544) * 16 + 5));
-		F(w, 0, 0, 518, 259); B(w, 2, 3, 0x23, 0, 0xC0, 0);
-		F(w, 259, 0, 129.5f); w.Write((ushort)10000); w.Write(90 << 16); w.Write(0); w.Write(0); B(w, 1, 4, 0x11, 0, 0, 0x12);
-		F(w, 0, 0, 518, 518); w.Write((ushort)0); w.Write((ushort)0x4000); B(w, 3, 0x01, 0, 0);
+			Bytes(w, (byte)(i == 2 ? 3 : i < 288 ? 1 : i == 288 + 35 ? 1 : i < 544 ? 0 : (i - 544) * 16 + 5));
+		Floats(w, 0, 0, 518, 259); Bytes(w, 2, 3, 0x23, 0, 0xC0, 0);
+		Floats(w, 259, 0, 129.5f); w.Write((ushort)10000); w.Write(90 << 16); w.Write(0); w.Write(0); Bytes(w, 1, 4, 0x11, 0, 0, 0x12);
+		Floats(w, 0, 0, 518, 518); w.Write((ushort)0); w.Write((ushort)0x4000); Bytes(w, 3, 0x01, 0, 0);
 		Put(w, "漢字", 5);
-		F(w, 10, 20); B(w, 0x45, 6, 0, 0);
+		Floats(w, 10, 20); Bytes(w, 0x45, 6, 0, 0);
 		for (int i = 0; i < 256; i++)
 			Put(w, i == 35 ? "wall" : "", 8);
 		for (int g = 0; g < 16; g++)
@@ -80,10 +80,10 @@ public class JwcJwkTests : IDisposable
 		var w = new BinaryWriter(ms);
 		w.Write(Block("jw_cad(c)sym" + new string('.', 27)));
 		w.Write(Block("1,1,1,1,4.0,4.0,0.5,5,100"));
-		F(w, 0, 0, 5000, 0); B(w, 1, 2, 0x23, 0, 2, 0);
-		F(w, 0, 0, 1000); w.Write((ushort)10000); w.Write(0); w.Write(0); w.Write(0); B(w, 1, 2, 0x11, 0, 2, 0x52);
-		F(w, 100, 200); B(w, 0x45, 3, 2, 0);
-		F(w, 0, 0, 1000, 0); w.Write(0); B(w, 2, 0x01, 2, 0);
+		Floats(w, 0, 0, 5000, 0); Bytes(w, 1, 2, 0x23, 0, 2, 0);
+		Floats(w, 0, 0, 1000); w.Write((ushort)10000); w.Write(0); w.Write(0); w.Write(0); Bytes(w, 1, 2, 0x11, 0, 2, 0x52);
+		Floats(w, 100, 200); Bytes(w, 0x45, 3, 2, 0);
+		Floats(w, 0, 0, 1000, 0); w.Write(0); Bytes(w, 2, 0x01, 2, 0);
 		Put(w, "図形", 5);
 		return Save(ms.ToArray());
 	}
@@ -119,34 +119,21 @@ public class JwcJwkTests : IDisposable
 		Assert.Equal((259f, 259f, 0x12, 2, 30, 40, 5), (h.KariTenX[1], h.KariTenY[1], h.KariTenLay[1], h.MojiPen[3], h.MojiWidth[3], h.MojiHeight[3], h.MojiPitch[3]));
 		var d = r.DataList;
 		Assert.Equal(5, d.Count);
-		var sen = (JwcSen)d[0];
-		Assert.Equal((518.0, 259.0, 2, 3, 3, 2), (sen.End_x, sen.End_y, sen.PenStyle, sen.PenColor, sen.Layer, sen.GLayer));
-		var enko = (JwcEnko)d[1];
-		Assert.Equal((259.0, 129.5, 1.0, 90.0, 0.0), (enko.Start_x, enko.Hankei, enko.HenpeiRitsu, enko.KaishiKaku, enko.ShuryoKaku));
-		var moji = (JwcMoji)d[2];
-		Assert.Equal(("漢字", 3, 2, 1, 0), (moji.Text, moji.MojiShu, moji.PenColor, moji.Layer, moji.GLayer));
-		var ten = (JwcTen)d[3];
-		Assert.Equal((10.0, 20.0, 6, 5, 4, 0), (ten.Start_x, ten.Start_y, ten.PenColor, ten.Layer, ten.GLayer, ten.Kariten));
-		var kari = (JwcTen)d[4];
-		Assert.Equal((259.0, 259.0, 2, 1, 1), (kari.Start_x, kari.Start_y, kari.Layer, kari.GLayer, kari.Kariten));
-	}
-
-	[Fact]
-	public void ConvertsJwcToJwwPaperMmWithOffset()
-	{
-		using var r = new JwcReader();
-		r.Read(Jwc('f', true));
 		// A3 (420 x 297 mm) over 518 units; sheet centre origin; + 230 on X and Y.
-		var sen = new JwwSen((JwcSen)r.DataList[0]);
+		var sen = new JwwSen((JwcSen)d[0]);
 		Near(new[] { 20, 81.5, 440, 291.5 }, sen.Start_x, sen.Start_y, sen.End_x, sen.End_y);
 		Assert.Equal((2, 3, 3, 2), (sen.PenStyle, sen.PenColor, sen.Layer, sen.GLayer));
-		var enko = new JwwEnko((JwcEnko)r.DataList[1]);
+		var enko = new JwwEnko((JwcEnko)d[1]);
 		Near(new[] { 230, 81.5, 105, Math.PI / 2, Math.PI * 1.5, 1, 0 }, enko.Start_x, enko.Start_y, enko.Hankei, enko.KaishiKaku, enko.EnkoKaku, enko.HenpeiRitsu, enko.ZenEnFlg);
-		var moji = new JwwMoji((JwcMoji)r.DataList[2]);
+		var moji = new JwwMoji((JwcMoji)d[2]);
 		Near(new[] { 20, 81.5, 3, 4, 0.5, 45 }, moji.Start_x, moji.Start_y, moji.SizeW, moji.SizeH, moji.Kankaku, moji.Kakudo);
-		Assert.Equal(("漢字", "ＭＳ ゴシック", 3, 2), (moji.Text, moji.FontName, moji.MojiShu, moji.PenColor));
-		var kari = new JwwTen((JwcTen)r.DataList[4]);
+		Assert.Equal(("漢字", "ＭＳ ゴシック", 3, 2, 1, 0), (moji.Text, moji.FontName, moji.MojiShu, moji.PenColor, moji.Layer, moji.GLayer));
+		var ten = new JwwTen((JwcTen)d[3]);
+		Near(new[] { 230 - 210 + 10 * 420 / 518.0, 230 - 148.5 + 20 * 420 / 518.0, 0 }, ten.Start_x, ten.Start_y, ten.Kariten);
+		Assert.Equal((6, 5, 4), (ten.PenColor, ten.Layer, ten.GLayer));
+		var kari = new JwwTen((JwcTen)d[4]);
 		Near(new[] { 230, 291.5, 1 }, kari.Start_x, kari.Start_y, kari.Kariten);
+		Assert.Equal((2, 1), (kari.Layer, kari.GLayer));
 	}
 
 	[Fact]
@@ -157,13 +144,14 @@ public class JwcJwkTests : IDisposable
 		Assert.Equal((100.0, 100.0), (r.Header.Scales[0], r.Header.Scales[15]));
 		Assert.Equal((2u, 1u << 3, 1u << 5, 0u), (r.Header.LayerData[1], r.Header.LayerData[2], r.Header.LayerData[4], r.Header.LayerData[3]));
 		var d = r.DataList;
-		Assert.Equal((4, 5000.0, 3), (d.Count, ((JwcSen)d[0]).End_x, ((JwcTen)d[2]).PenColor));
+		Assert.Equal(4, d.Count);
 		var sen = new JwwSen((JwcSen)d[0]);
 		Near(new[] { 0, 0, 50.0 }, sen.Start_x, sen.Start_y, sen.End_x);
 		var enko = new JwwEnko((JwcEnko)d[1]);
 		Near(new[] { 10, Math.PI * 2, 1 }, enko.Hankei, enko.EnkoKaku, enko.ZenEnFlg);
 		var ten = new JwwTen((JwcTen)d[2]);
 		Near(new[] { 1, 2, 0.0 }, ten.Start_x, ten.Start_y, ten.Kariten);
+		Assert.Equal(3, ten.PenColor);
 		var moji = new JwwMoji((JwcMoji)d[3]);
 		Assert.Equal(("図形", 2.0, 10.0, 0.0), (moji.Text, moji.SizeH, moji.End_x, moji.Kakudo));
 	}

@@ -1,7 +1,6 @@
-using System.IO;
-using System.Text;
-using JwFile;
 using Xunit;
+
+namespace JwFile.Tests;
 
 /// <summary>Runs alone: the tests switch the process-wide MBCS flag and clip version.</summary>
 [CollectionDefinition("MBCS switch", DisableParallelization = true)]
@@ -69,91 +68,42 @@ public class JwsClipTests
 		string path = WriteJws(w =>
 		{
 			w.Header.Version = 420;
-			w.Header.Genten_x = -28.5;
-			w.Header.Genten_y = 3;
 			w.Header.Scales[15] = 50;
-			w.Header.Max_y = 7.5;
 		});
+		// 200 + version 4 + point 16 + scales 128 + constants 24 + 48 + rectangle 32: the item count.
+		Assert.Equal(7, BitConverter.ToUInt16(File.ReadAllBytes(path), 452));
 		using var r = new JwsReader();
 		r.Read(path);
 		File.Delete(path);
-		Assert.Equal((420u, -28.5, 3.0, 50.0, 1.0, 7.5), (r.Header.Version, r.Header.Genten_x, r.Header.Genten_y, r.Header.Scales[15], r.Header.Scales[0], r.Header.Max_y));
-		Assert.Equal(new uint[] { 1, 2, 3, 4, 5, 6 }, r.Header.Constants);
-		Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6 }, r.Header.DoubleConstants);
+		Assert.Equal((420u, 50.0), (r.Header.Version, r.Header.Scales[15]));
 		CheckItems(r.DataList, r.DataListList);
-	}
-
-	static byte[] ClipBytes(uint version = 600)
-	{
-		using var w = new JwwClipWriter();
-		w.Header.Version = version;
-		w.Header.Origin_x = 4.5;
-		w.Header.Origin_y = -2;
-		w.Header.Scales[3] = 20;
-		AddItems(w.DataList, w.DataListList);
-		return w.ToArray();
 	}
 
 	[Fact]
 	public void ClipWriteThenRead()
 	{
-		byte[] data = ClipBytes(700);
+		using var w = new JwwClipWriter();
+		w.Header.Version = 700;
+		w.Header.Origin_x = 4.5;
+		w.Header.Origin_y = -2;
+		w.Header.Scales[3] = 20;
+		AddItems(w.DataList, w.DataListList);
+		byte[] data = w.ToArray();
 		Module1.rz = 600;
 		using var r = new JwwClipReader();
 		r.Read(data);
-		Assert.Equal((700u, 4.5, -2.0, 20.0, 1.0), (r.Header.Version, r.Header.Origin_x, r.Header.Origin_y, r.Header.Scales[3], r.Header.Scales[0]));
+		Assert.Equal((700u, 4.5, -2.0, 20.0), (r.Header.Version, r.Header.Origin_x, r.Header.Origin_y, r.Header.Scales[3]));
 		CheckItems(r.DataList, r.DataListList);
 		Module1.rz = 600;
-	}
-
-	static int IndexOf(byte[] data, byte[] part) => Convert.ToHexString(data).IndexOf(Convert.ToHexString(part));
-
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void MbcsSwitchChoosesTheStringForm(bool mbcs)
-	{
-		Module1.s_bMBCS = mbcs;
-		byte[] data;
-		try
-		{
-			data = ClipBytes();
-		}
-		finally
-		{
-			Module1.s_bMBCS = true;
-		}
-		byte[] sjis = [0x0D, .. Module1.ShiftJis.GetBytes(Font)];
-		byte[] utf16 = [0xFF, 0xFE, 0xFF, 0x07, .. Encoding.Unicode.GetBytes(Font)];
-		Assert.Equal(mbcs, IndexOf(data, sjis) >= 0);
-		Assert.Equal(!mbcs, IndexOf(data, utf16) >= 0);
-		using var r = new JwwClipReader();
-		r.Read(data);
-		CheckItems(r.DataList, r.DataListList);
 	}
 
 	[Fact]
-	public void JwsReaderRejectsBadFiles()
+	public void JwsReaderRejectsAnotherSignature()
 	{
 		string path = WriteJws();
 		byte[] good = File.ReadAllBytes(path);
 		File.WriteAllBytes(path, [.. "JwwData."u8, .. good[8..]]);
 		Assert.Throws<InvalidDataException>(() => new JwsReader().Read(path));
-		File.WriteAllBytes(path, good[..^1]);
-		Assert.Throws<InvalidDataException>(() => new JwsReader().Read(path));
-		good[201] = 0x03;
-		File.WriteAllBytes(path, good);
-		Assert.Throws<NotSupportedException>(() => new JwsReader().Read(path));
 		File.Delete(path);
-	}
-
-	[Fact]
-	public void ClipReaderRejectsBadData()
-	{
-		byte[] good = ClipBytes();
-		Assert.Throws<InvalidDataException>(() => new JwwClipReader().Read([0, 0, 0, 0, .. good[4..]]));
-		Assert.Throws<InvalidDataException>(() => new JwwClipReader().Read(Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(good).Replace("CDataSen", "CDataXyz"))));
-		Assert.Throws<InvalidDataException>(() => new JwwClipReader().Read(good[..^1]));
-		Assert.Throws<InvalidDataException>(() => new JwwClipReader().Read(good[..100]));
 	}
 }

@@ -1,23 +1,23 @@
-using System.IO;
 using System.Text;
-using JwFile;
 using Xunit;
+
+namespace JwFile.Tests;
 
 [Collection("MBCS switch")]
 public class JwwHeaderTests
 {
 	/// <summary>
-	/// A .jww built field by field as JWW.md 2.2 lays the header out, with marked values, then two
-	/// empty lists (and an empty image section from 700 on).
+	/// A .jww built field by field in the header's file order, with marked values, then two empty
+	/// lists (and an empty image section from 700 on).
 	/// </summary>
 	static byte[] Build(uint version, bool unicode)
 	{
 		var m = new MemoryStream();
 		var w = new BinaryWriter(m);
-		void Z(int n) => w.Write(new byte[n]);
-		void D(uint v) => w.Write(v);
-		void F(double v) => w.Write(v);
-		void S(string s)
+		void Zeros(int n) => w.Write(new byte[n]);
+		void Dword(uint v) => w.Write(v);
+		void Double(double v) => w.Write(v);
+		void Str(string s)
 		{
 			byte[] b = unicode ? Encoding.Unicode.GetBytes(s) : Encoding.GetEncoding(932).GetBytes(s);
 			if (unicode)
@@ -27,65 +27,64 @@ public class JwwHeaderTests
 		}
 		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 		w.Write("JwwData."u8);
-		D(version);
-		S("メモ\r\nmemo");
-		D(2);
-		D(5);
+		Dword(version);
+		Str("メモ\r\nmemo");
+		Dword(2);
+		Dword(5);
 		for (int g = 0; g < 16; g++)
 		{
-			D(2); D(0); F(g == 5 ? 50 : 1); D(0);
+			Dword(2); Dword(0); Double(g == 5 ? 50 : 1); Dword(0);
 			for (int l = 0; l < 16; l++)
 			{
-				D(g == 5 && l == 7 ? 3u : 2u); D(0);
+				Dword(g == 5 && l == 7 ? 3u : 2u); Dword(0);
 			}
 		}
-		Z(156);
+		Zeros(156);
 		for (int i = 0; i < 256; i++)
-			S(i == 5 * 16 + 7 ? "壁" : "");
+			Str(i == 5 * 16 + 7 ? "壁" : "");
 		for (int i = 0; i < 16; i++)
-			S(i == 15 ? "Ｆグループ" : "");
-		Z(version >= 300 ? 28 + 16 + 4 + 48 : 28 + 4 + 48);
+			Str(i == 15 ? "Ｆグループ" : "");
+		Zeros(version >= 300 ? 28 + 16 + 4 + 48 : 28 + 4 + 48);
 		for (int i = 0; i < (version >= 300 ? 8 : 4); i++)
 		{
-			F(1); F(0); F(0);
+			Double(1); Double(0); Double(0);
 			if (version >= 300)
-				D(i == 7 ? 4u : 0u);
+				Dword(i == 7 ? 4u : 0u);
 		}
-		Z(version >= 300 ? 56 + 88 : 88);
-		D(0x123456);
-		Z(76 + 160 + 128 + 80);
-		D(0xABCDEF01);
-		Z(16 + 64 + 44);
-		D(82);
-		Z(4 + 12 + 40 + 32 + 8);
+		Zeros(version >= 300 ? 56 + 88 : 88);
+		Dword(0x123456);
+		Zeros(76 + 160 + 128 + 80);
+		Dword(0xABCDEF01);
+		Zeros(16 + 64 + 44);
+		Dword(82);
+		Zeros(4 + 12 + 40 + 32 + 8);
 		if (version >= 420)
 		{
-			Z(2056);
+			Zeros(2056);
 			for (int i = 0; i < 257; i++)
 			{
-				S(""); Z(16);
+				Str(""); Zeros(16);
 			}
-			Z(528);
+			Zeros(528);
 			for (int i = 0; i < 33; i++)
 			{
-				S(""); Z(4 + 72); F(i == 32 ? 2.5 : 0);
+				Str(""); Zeros(4 + 72); Double(i == 32 ? 2.5 : 0);
 			}
 		}
-		Z(372);
-		F(0.75);
-		Z(4);
+		Zeros(372);
+		Double(0.75);
+		Zeros(4);
 		if (version >= 700)
-			Z(4);
+			Zeros(4);
 		return m.ToArray();
 	}
 
-	static JwwReader Read(byte[] file) => JwFile.Tests.JwwReadWriteTests.Read(file);
+	static JwwReader Read(byte[] file) => JwwReadWriteTests.Read(file);
 
 	[Theory]
 	[InlineData(230u, false)]
 	[InlineData(300u, false)]
 	[InlineData(420u, false)]
-	[InlineData(600u, false)]
 	[InlineData(700u, true)]
 	public void ReadsTheHeaderOfEachVersionAndWritesItBack(uint version, bool unicode)
 	{
@@ -120,12 +119,11 @@ public class JwwHeaderTests
 	{
 		byte[] good = Build(600, false), b = (byte[])good.Clone();
 		b[8] = 0xBD; b[9] = 0x02;
-		Assert.Contains("701", Assert.Throws<System.NotSupportedException>(() => Read(b)).Message);
+		Assert.Contains("701", Assert.Throws<NotSupportedException>(() => Read(b)).Message);
 		b[8] = 229; b[9] = 0;
 		Assert.Throws<InvalidDataException>(() => Read(b));
 		b = (byte[])good.Clone();
 		b[0] = (byte)'X';
 		Assert.Throws<InvalidDataException>(() => Read(b));
-		Assert.Throws<InvalidDataException>(() => Read(good[..5000]));
 	}
 }

@@ -92,74 +92,36 @@ namespace JwFile
 				default: return new JwcMoji(p, disp);
 			}
 		}
-
-		/// <summary>
-		/// Pen (line colour) 1-9; a text's is the pen of its text type.
-		/// </summary>
-		public int PenColor => m_pData->m_nPen;
-		/// <summary>
-		/// Layer 0-15 and group 0-15, from the record's packed layer byte.
-		/// </summary>
-		public int Layer => m_pData->m_nLayer & 15;
-		public int GLayer => m_pData->m_nLayer >> 4;
-		/// <summary>
-		/// Stored coordinates: drawing units in a .jwc, mm from the base point in a .jwk.
-		/// </summary>
-		public double Start_x => m_pData->m_start_x;
-		public double Start_y => m_pData->m_start_y;
 	}
 
 	public unsafe partial class JwcMoji
 	{
 		internal JwcMoji(XData* p, bool disp) : base(p, disp) { }
 
-		public double End_x => m_pData->m_end_x;
-		public double End_y => m_pData->m_end_y;
-		/// <summary>
-		/// Text type 1-10, the index into the drawing's text presets.
-		/// </summary>
-		public int MojiShu => m_pData->m_nSenShu;
 		public string Text => Module1.GetString(&m_pData->m_string);
 	}
 
 	/// <summary>
-	/// A line from Start to End.
+	/// A line.
 	/// </summary>
 	public unsafe class JwcSen : JwcData
 	{
 		internal JwcSen(XData* p, bool disp) : base(p, disp) { }
-
-		public double End_x => m_pData->m_end_x;
-		public double End_y => m_pData->m_end_y;
-		/// <summary>
-		/// Line type; 1-9 in the low nibble.
-		/// </summary>
-		public int PenStyle => m_pData->m_nSenShu;
 	}
 
 	/// <summary>
-	/// A circle, arc, ellipse or elliptic arc round Start; angles in degrees, anticlockwise in the
-	/// tilted frame, start = end for a closed curve.
+	/// A circle, arc, ellipse or elliptic arc.
 	/// </summary>
 	public unsafe class JwcEnko : JwcData
 	{
 		internal JwcEnko(XData* p, bool disp) : base(p, disp) { }
-
-		public double Hankei => m_pData->m_end_x;
-		public double HenpeiRitsu => m_pData->m_nHenpei / 10000.0;
-		public double KaishiKaku => m_pData->m_nKaishiKaku / 65536.0;
-		public double ShuryoKaku => m_pData->m_nShuryoKaku / 65536.0;
-		public double KatamukiKaku => m_pData->m_nKatamukiKaku / 65536.0;
-		public int PenStyle => m_pData->m_nSenShu;
 	}
 
 	/// <summary>
-	/// A point; Kariten is 1 for a temporary point of the drawing header.
+	/// A point, or a temporary point of the drawing header.
 	/// </summary>
 	public unsafe class JwcTen : JwcData
 	{
 		internal JwcTen(XData* p, bool disp) : base(p, disp) { }
-
-		public int Kariten => m_pData->m_bKariten;
 	}
 }

@@ -8,8 +8,6 @@ namespace JwFile
 	{
 		CJwsHeader* m_pHeader;
 		DoubleArray m_Scales;
-		UIntArray m_Constants;
-		DoubleArray m_DoubleConstants;
 
 		/// <summary>
 		/// False for a header owned elsewhere (a reader's), which Dispose leaves alone.
@@ -39,8 +37,6 @@ namespace JwFile
 		void InitArrays()
 		{
 			m_Scales = new DoubleArray(m_pHeader->m_adScale, 16);
-			m_Constants = new UIntArray(m_pHeader->m_anDummy, 6);
-			m_DoubleConstants = new DoubleArray(m_pHeader->m_adDummy, 6);
 		}
 
 		~JwsHeader()
@@ -82,33 +78,14 @@ namespace JwFile
 		/// </summary>
 		public uint Version { get => m_pHeader->m_nVersion; set => m_pHeader->m_nVersion = value; }
 
-		/// <summary>
-		/// The reference point: the point that is put at the cursor when the figure is placed.
-		/// </summary>
-		public double Genten_x { get => m_pHeader->m_DPGenten_x; set => m_pHeader->m_DPGenten_x = value; }
-		public double Genten_y { get => m_pHeader->m_DPGenten_y; set => m_pHeader->m_DPGenten_y = value; }
-
-		/// <summary>
-		/// The rectangle round the items and the reference point.
-		/// </summary>
-		public double Min_x { get => m_pHeader->m_dMinX; set => m_pHeader->m_dMinX = value; }
-		public double Min_y { get => m_pHeader->m_dMinY; set => m_pHeader->m_dMinY = value; }
-		public double Max_x { get => m_pHeader->m_dMaxX; set => m_pHeader->m_dMaxX = value; }
-		public double Max_y { get => m_pHeader->m_dMaxY; set => m_pHeader->m_dMaxY = value; }
-
-		/// <summary>
-		/// The six dwords and six doubles after the scales (meaning unknown; 1..6 and 1.0..6.0).
-		/// </summary>
-		public UIntArray Constants => m_Constants;
-		public DoubleArray DoubleConstants => m_DoubleConstants;
-
 		internal CJwsHeader* GetNativeHeader()
 		{
 			return m_pHeader;
 		}
 
 		/// <summary>
-		/// Frees the native header on both the Dispose path and the finalizer path.
+		/// Frees the native header on both the Dispose path and the finalizer path, when this object
+		/// owns it; a reader's header is left to the reader.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)

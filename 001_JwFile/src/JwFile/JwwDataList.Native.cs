@@ -15,11 +15,6 @@ namespace JwFile
 		/// </summary>
 		public JwwDataList() : this((CDataList*)Module1.NewData(Module1.KIND_LIST), false) { }
 
-		/// <summary>
-		/// A deep copy of org with copies of its items, owned by this wrapper.
-		/// </summary>
-		public JwwDataList(JwwDataList org) : this((CDataList*)Module1.CloneData(org.m_pData), false) { }
-
 		public int Number { get => m_pDataList->m_nNumber; set => m_pDataList->m_nNumber = value; }
 		public string Name { get => Module1.GetString(&m_pDataList->m_strName); set => Module1.SetString(&m_pDataList->m_strName, value); }
 		/// <summary>

@@ -1,5 +1,3 @@
-using System;
-
 namespace JwFile
 {
     /// <summary>
@@ -18,15 +16,6 @@ namespace JwFile
         /// A deep copy of org, owned by this wrapper.
         /// </summary>
         unsafe public JwwSen(JwwSen org) : this((CDataSen*)Module1.CloneData(org.m_pData), false) { }
-
-        /// <summary>
-        /// Overwrites this line's native data with org's.
-        /// </summary>
-        unsafe public void CopyFrom(JwwSen org)
-        {
-            Module1.CopyDataSen((CDataSen*)m_pData, (CDataSen*)org.m_pData);
-            GC.KeepAlive(this);
-        }
 
         unsafe internal CDataSen* m_pSen => (CDataSen*)m_pData;
 
