@@ -126,6 +126,20 @@ public class JwwReadWriteTests : IDisposable
 		Assert.False(def.EnumerateShape(d => false));
 	}
 
+	[Fact]
+	public void CopiesAreOwnAndShowAsText()
+	{
+		using var r = Read(Sample());
+		var sen = (JwwSen)r.DataList[0];
+		var copy = new JwwSen(sen);
+		copy.End_x = 1;
+		var moji = new JwwMoji();
+		moji.CopyFrom((JwwMoji)r.DataList[5]);
+		Assert.Equal((100.0, "日本語"), (sen.End_x, moji.Text));
+		Assert.Equal("layer 1-3 pen 1/2/0 group 0 flag 0x0802 start (0, 0) end (100, 50)", sen.ToString());
+		Assert.Equal(("layer 1-3 pen 1/2/0 group 0 flag 0x0802", "start (0, 0) end (1, 50)"), (copy.AttribStr(), copy.DataStr()));
+	}
+
 	[Theory]
 	[InlineData(600u, true)]
 	[InlineData(700u, false)]
