@@ -1,4 +1,3 @@
-using System.Text;
 using Xunit;
 
 namespace JwFile.Tests;
@@ -17,15 +16,7 @@ public class JwwHeaderTests
 		void Zeros(int n) => w.Write(new byte[n]);
 		void Dword(uint v) => w.Write(v);
 		void Double(double v) => w.Write(v);
-		void Str(string s)
-		{
-			byte[] b = unicode ? Encoding.Unicode.GetBytes(s) : Encoding.GetEncoding(932).GetBytes(s);
-			if (unicode)
-				w.Write(new byte[] { 0xFF, 0xFE, 0xFF });
-			w.Write((byte)(unicode ? s.Length : b.Length));
-			w.Write(b);
-		}
-		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		void Str(string s) => JwwReadWriteTests.WriteStr(w, s, unicode);
 		w.Write("JwwData."u8);
 		Dword(version);
 		Str("メモ\r\nmemo");

@@ -32,15 +32,7 @@ public class JwwReadWriteTests : IDisposable
 		public JwwBuilder Word(int v) { w.Write((ushort)v); return this; }
 		public JwwBuilder Dword(int v) { w.Write(v); return this; }
 		public JwwBuilder Doubles(params double[] v) { foreach (double d in v) w.Write(d); return this; }
-		public JwwBuilder Str(string t, bool unicode)
-		{
-			byte[] b = unicode ? Encoding.Unicode.GetBytes(t) : Module1.ShiftJis.GetBytes(t);
-			if (unicode)
-				w.Write(new byte[] { 0xFF, 0xFE, 0xFF });
-			w.Write((byte)(unicode ? t.Length : b.Length));
-			w.Write(b);
-			return this;
-		}
+		public JwwBuilder Str(string t, bool unicode) { WriteStr(w, t, unicode); return this; }
 		public JwwBuilder Obj(string cls)
 		{
 			if (classes.TryGetValue(cls, out int i))
@@ -67,6 +59,16 @@ public class JwwReadWriteTests : IDisposable
 	}
 
 	public void Dispose() => Module1.s_bMBCS = true;
+
+	/// <summary>An archive string: Shift-JIS with a length byte, or the Unicode marker, length and UTF-16.</summary>
+	internal static void WriteStr(BinaryWriter w, string t, bool unicode)
+	{
+		byte[] b = unicode ? Encoding.Unicode.GetBytes(t) : Module1.ShiftJis.GetBytes(t);
+		if (unicode)
+			w.Write(new byte[] { 0xFF, 0xFE, 0xFF });
+		w.Write((byte)(unicode ? t.Length : b.Length));
+		w.Write(b);
+	}
 
 	static byte[] Sample() => new JwwBuilder().Word(10)
 		.Obj("CDataSen").Base(color: 2, layer: 3, glayer: 1, flag: 0x0802).Doubles(0, 0, 100, 50)
