@@ -14,8 +14,11 @@ namespace JwViewer
 		//=====================================================================
 		//  プロパティ
 		//=====================================================================
-		public GridLength From { get; set; }
-		public GridLength To { get; set; }
+		// Dependency properties, so that the frozen clone the clock runs on keeps them.
+		public static readonly DependencyProperty FromProperty = DependencyProperty.Register("From", typeof(GridLength), typeof(GridLengthAnimation));
+		public static readonly DependencyProperty ToProperty = DependencyProperty.Register("To", typeof(GridLength), typeof(GridLengthAnimation));
+		public GridLength From { get { return (GridLength)GetValue(FromProperty); } set { SetValue(FromProperty, value); } }
+		public GridLength To { get { return (GridLength)GetValue(ToProperty); } set { SetValue(ToProperty, value); } }
 
 		//=====================================================================
 		//  メソッド
