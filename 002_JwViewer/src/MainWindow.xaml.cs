@@ -278,7 +278,6 @@ public partial class MainWindow : Window
         if (m_Layer == null || ((FrameworkElement)sender).DataContext is not TreeSource item)
             return;
         m_Layer.ChangeStatus(item, Host);
-        item.OnPropertyChanged(nameof(TreeSource.Mark));
         m_History = Settings.Default.View.History.Count - 1;
     }
 

@@ -58,7 +58,8 @@ namespace JwViewer
 		public int Status
 		{
 			get { return _Status; }
-			set { SetProperty(ref _Status, value); }
+			// Mark is drawn from the status, so it changes with it.
+			set { if (SetProperty(ref _Status, value)) OnPropertyChanged(nameof(Mark)); }
 		}
         /// <summary>
         /// 親に追加された時点での並び順
