@@ -152,8 +152,9 @@ namespace JwViewer
 
         public bool SetLinetypeTable()
         {
-            // The built-in patterns and random-line settings are filled only once per process.
-            // After that, a file header only overwrites the entries.
+            // The built-in patterns and random-line settings are filled anew for each file, so no
+            // pattern of a file read earlier stays; a JWW header then overwrites the entries.
+            s_Linetype.Clear();
             if (
                 0 == s_Linetype.Count
             ) {
@@ -198,8 +199,7 @@ namespace JwViewer
                 };
             }
 
-            // Only JWW files carry line types, so other formats keep whatever the shared table
-            // already holds. That may include patterns from a JWW file loaded earlier.
+            // Only JWW files carry line types, so other formats keep the built-in patterns.
             if (null == m_JwwHeader)
                 return false;
 
