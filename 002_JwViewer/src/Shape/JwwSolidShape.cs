@@ -281,7 +281,8 @@ namespace JwViewer.Shape
                             var geometry = new StreamGeometry();
                             using (var context = geometry.Open())
                             {
-                                Helpers.Circle(context, center, rx, false, 0);
+                                // The full disc keeps its flatness, as the full ellipse below does.
+                                Helpers.Ellipes(context, center, rx, rxry, 0, false, 0, true);
                             }
                             setGroup(geometry);
                             geometry.Freeze();
