@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-namespace b
+namespace CrtImplementationDetails
 {
     [Serializable]
     internal class ModuleLoadException : Exception

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
-namespace b
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Singleton stack of cleanup handlers run when the AppDomain unloads or the process exits.

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Security;
-namespace b
+namespace CrtImplementationDetails
 {
     [Serializable]
     internal class ModuleLoadExceptionHandlerException : ModuleLoadException
