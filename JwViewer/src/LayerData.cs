@@ -211,7 +211,7 @@ namespace JwViewer
 							child.Status = 1;
 						host.LayerSwitch(child.Layer, ((0 < child.Status)), child.Shape);
 						child.OnPropertyChanged("Mark");
-						cr(child, true, host);
+						SwitchChildren(child, true, host);
 					}
 					int pal = (item.Layer < 256) ? this.GLayStatus[(int)item.Layer / 16] : 2;
 					item.Status = (pal == 0) ? 1 : pal;
@@ -223,7 +223,7 @@ namespace JwViewer
 						child.Status = 0;
 						host.LayerSwitch(child.Layer, false, child.Shape);
 						child.OnPropertyChanged("Mark");
-						cr(child, false, host);
+						SwitchChildren(child, false, host);
 					}
 					item.Status = 0;
 				}
@@ -241,21 +241,21 @@ namespace JwViewer
 							host.ZoomTo(System.Windows.Rect.Inflate(src.Bounds, src.Bounds.Width * 0.3, src.Bounds.Height * 0.3), true);
 						}
 					}
-					cr(item, true, host);
-					cs(item, true);
-					cs(item.Parent, true);
+					SwitchChildren(item, true, host);
+					SyncParent(item, true);
+					SyncParent(item.Parent, true);
 				}
 				else {
 					item.Status = 0;
 					host.LayerSwitch(item.Layer, false, item.Shape);
-					cr(item, false, host);
-					cs(item, false);
-					cs(item.Parent, false);
+					SwitchChildren(item, false, host);
+					SyncParent(item, false);
+					SyncParent(item.Parent, false);
 				}
 				item.OnPropertyChanged("Mark");
 			}
 		}
-		private static void cr(TreeSource? ts, bool on, VisualHost host)
+		private static void SwitchChildren(TreeSource? ts, bool on, VisualHost host)
 		{
 			if ((ts == null) || (ts.Children == null))
 				return;
@@ -269,7 +269,7 @@ namespace JwViewer
 				}
 			}
 		}
-		internal static void cs(TreeSource? ts, bool on)
+		internal static void SyncParent(TreeSource? ts, bool on)
 		{
 			if (ts == null)
 				return;
