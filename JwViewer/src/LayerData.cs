@@ -213,8 +213,8 @@ namespace JwViewer
 						child.OnPropertyChanged("Mark");
 						SwitchChildren(child, true, host);
 					}
-					int pal = (item.Layer < 256) ? this.GLayStatus[(int)item.Layer / 16] : 2;
-					item.Status = (pal == 0) ? 1 : pal;
+					int saved = (item.Layer < 256) ? this.GLayStatus[item.Layer / 16] : 2;
+					item.Status = (saved == 0) ? 1 : saved;
 				}
 				else
 				{
@@ -230,8 +230,8 @@ namespace JwViewer
 			}
 			else {
 				if (item.Status == 0) {
-					int pal = (item.Layer < 256) ? this.LayerStatus[(int)item.Layer] : 2;
-					item.Status = (pal == 0) ? 1 : pal;
+					int saved = (item.Layer < 256) ? this.LayerStatus[item.Layer] : 2;
+					item.Status = (saved == 0) ? 1 : saved;
 					host.LayerSwitch(item.Layer, true, item.Shape);
 					if (Keyboard.Modifiers == ModifierKeys.Control)
 					{
