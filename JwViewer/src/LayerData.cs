@@ -189,7 +189,7 @@ namespace JwViewer
 				host.ShapeDraw(item);
 				return;
 			}
-			if (260 == item.Layer)
+			if ((int)TraceLayer.L_TEXT == item.Layer)
 			{
 				var src = item.Shape as JwShape.JwwTextShape;
 				if ((src != null) && src.isHideText)
