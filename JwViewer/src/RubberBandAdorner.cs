@@ -41,12 +41,12 @@ namespace JwViewer
 
         protected override void OnRender(DrawingContext dc)
         {
-            double invScale = 1;
+            double scale = 1;
             if (AdornedElement.RenderTransform is MatrixTransform mt)
-                invScale = mt.Matrix.M11;   // そのままスケール係数
+                scale = mt.Matrix.M11;   // そのままスケール係数
             // Dividing by the view's horizontal scale cancels the zoom, so the dashed line stays
             // one unit wide on screen. For example, at 4x zoom the pen is 0.25 wide.
-            var pen = new Pen(new SolidColorBrush(_color), 1d / invScale)
+            var pen = new Pen(new SolidColorBrush(_color), 1d / scale)
             {
                 DashStyle = DashStyles.Dash
             };
