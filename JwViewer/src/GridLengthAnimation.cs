@@ -4,8 +4,6 @@ using System.Windows.Media.Animation;
 
 namespace JwViewer
 {
-	using JwFile = global::JwFile;
-
 	/// <summary>
 	/// GridLengthをアニメーションするクラス
 	/// </summary>
