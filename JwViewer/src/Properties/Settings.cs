@@ -102,10 +102,10 @@ namespace JwViewer.Properties
                 // Deletes every .view file, and its matching .png, whose drawing is no longer in
                 // the recent-files list, so history and thumbnails are kept only for listed files.
                 // This runs after the MRU list is written, so it matches what was just saved.
-                var js = Directory.GetFiles(App.WorkPath, "*.view");
-                var ls = MRUManage.List.Select(mru=>
+                var viewFiles = Directory.GetFiles(App.WorkPath, "*.view");
+                var listedFiles = MRUManage.List.Select(mru=>
                 { return Path.Combine(App.WorkPath, ViewHistoryName(mru.file)); } ).ToList();
-                foreach (var fn in js.Except(ls).ToList())
+                foreach (var fn in viewFiles.Except(listedFiles).ToList())
                 {
                     if (File.Exists(fn)) File.Delete(fn);
                     // Swaps the "view" extension for "png": both files share the same encoded
@@ -255,8 +255,8 @@ namespace JwViewer.Properties
             foreach (var mru in MRUManage.List)
             {
                 var fn = ViewHistoryName(mru.file);
-                var mn = fn[..^4] + "png";
-                MRUManage.SetThumbFile(mru.file, Path.Combine(App.WorkPath, mn));
+                var pn = fn[..^4] + "png";
+                MRUManage.SetThumbFile(mru.file, Path.Combine(App.WorkPath, pn));
             }
 
         }
