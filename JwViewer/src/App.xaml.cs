@@ -38,11 +38,11 @@ public partial class App : Application {
 
         string lang = string.Empty; // 言語の変更があるか？
         bool docfind = false; // 起動ファイル読み込みか？
-        var argName = Libs.ArgumentSplit(e.Args , ArgsURL , out string arg);
+        var argList = Libs.ArgumentSplit(e.Args , ArgsURL , out string arg);
 
         // "/doc" only arms docfind. The next argument that is not a switch replaces the start
         // file, but only if that file exists. Otherwise the file from ArgumentSplit is kept.
-        foreach (string argstr in argName) {
+        foreach (string argstr in argList) {
             // A matched switch skips the file check below, so "/doc /ja file" still takes file as
             // the document.
             switch (argstr.ToLower()) {
