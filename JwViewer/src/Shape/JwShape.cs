@@ -109,17 +109,17 @@ namespace JwViewer.Shape {
                 // Codes are not in declaration order: hatch is 0x108 while solid and block take
                 // 0x106 and 0x107. Any shape type not listed falls through to 0x12C.
                 switch (this) {
-                    case JwwDotShape _:     return 0x100;   // 点
-                    case JwwLineShape _:    return 0x101;   // 線
-                    case JwwArcShape _:     return 0x102;   // 円
-                    case JwwDimShape _:     return 0x103;   // 寸法
-                    case JwwTextShape _:    return 0x104;   // 文字
-                    case JwwImageShape _:   return 0x105;   // 画像
-                    case JwwHatchShape _:   return 0x108;   // ハッチ
-                    case JwwSolidShape _:   return 0x106;   // ソリッド
-                    case JwwBlockShape _:   return 0x107;   // ブロック
+                    case JwwDotShape _:     return (int)TraceLayer.L_POINT;   // 点
+                    case JwwLineShape _:    return (int)TraceLayer.L_LINE;   // 線
+                    case JwwArcShape _:     return (int)TraceLayer.L_CURVE;   // 円
+                    case JwwDimShape _:     return (int)TraceLayer.L_DIMEN;   // 寸法
+                    case JwwTextShape _:    return (int)TraceLayer.L_TEXT;   // 文字
+                    case JwwImageShape _:   return (int)TraceLayer.L_IMAGE;   // 画像
+                    case JwwHatchShape _:   return (int)TraceLayer.L_HATCH;   // ハッチ
+                    case JwwSolidShape _:   return (int)TraceLayer.L_SOLID;   // ソリッド
+                    case JwwBlockShape _:   return (int)TraceLayer.L_BLOCK;   // ブロック
                 }
-                return 0x12C;   // ?
+                return (int)TraceLayer.L_UNKNOWN;   // ?
             }
         }
         public string Name {
@@ -146,15 +146,15 @@ namespace JwViewer.Shape {
         /// </summary>
         public static string TraceName (int trace) {
             switch (trace) {
-                case 0x100: return Properties.Resources.L_POINT;
-                case 0x101: return Properties.Resources.L_LINE;
-                case 0x102: return Properties.Resources.L_CURVE;
-                case 0x103: return Properties.Resources.L_DIMEN;
-                case 0x104: return Properties.Resources.L_TEXT;
-                case 0x105: return Properties.Resources.L_IMAGE;
-                case 0x108: return Properties.Resources.L_NOIMAGE;
-                case 0x106: return Properties.Resources.L_SOLID;
-                case 0x107: return Properties.Resources.L_BLOCK;
+                case (int)TraceLayer.L_POINT: return Properties.Resources.L_POINT;
+                case (int)TraceLayer.L_LINE: return Properties.Resources.L_LINE;
+                case (int)TraceLayer.L_CURVE: return Properties.Resources.L_CURVE;
+                case (int)TraceLayer.L_DIMEN: return Properties.Resources.L_DIMEN;
+                case (int)TraceLayer.L_TEXT: return Properties.Resources.L_TEXT;
+                case (int)TraceLayer.L_IMAGE: return Properties.Resources.L_IMAGE;
+                case (int)TraceLayer.L_HATCH: return Properties.Resources.L_NOIMAGE;
+                case (int)TraceLayer.L_SOLID: return Properties.Resources.L_SOLID;
+                case (int)TraceLayer.L_BLOCK: return Properties.Resources.L_BLOCK;
             }
             return "?";
         }
