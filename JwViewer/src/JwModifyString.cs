@@ -571,17 +571,17 @@ public class JwModifyString
 
     private void PointModify(ModifyData str)
     {
-        bool bYoko = (str.m.Flag & 32) != 0;
+        bool bTate = (str.m.Flag & 32) != 0;
         System.Windows.Point center = new System.Windows.Point(str.m.Start_x, str.m.Start_y);
         System.Windows.Point ptS = center;
         System.Windows.Point start = center;
         System.Windows.Point startL = center;
 
-        bool bOut = false;
+        bool bHalf = false;
 
         // In the vertical layout the rotation adds 90 degrees, and advances run along negative Y
         // before rotation.
-        double angle = Helpers.DegToRad(bYoko ? str.m.Kakudo + 90 : str.m.Kakudo);
+        double angle = Helpers.DegToRad(bTate ? str.m.Kakudo + 90 : str.m.Kakudo);
 
         foreach (var data in m_vString)
         {
@@ -600,7 +600,7 @@ public class JwModifyString
                             data.m.SizeW *= 0.7;
                             data.m.SizeH *= 0.5;
 
-                            if (bYoko)
+                            if (bTate)
                             {
                                 start.X += data.m.SizeW * 0.6;
                             }
@@ -623,7 +623,7 @@ public class JwModifyString
                         {
                             data.m.SizeH *= 0.5;
 
-                            if (bYoko)
+                            if (bTate)
                             {
                                 start.X += data.m.SizeW * 0.5;
                             }
@@ -639,7 +639,7 @@ public class JwModifyString
                             data.m.SizeW *= 0.6;
                             data.m.SizeH *= 0.6;
 
-                            if (bYoko)
+                            if (bTate)
                             {
                                 start.X = ptS.X + data.m.SizeW * 0.3;
                                 start.Y = ptS.Y - data.m.SizeH * 0.3;
@@ -659,7 +659,7 @@ public class JwModifyString
                             data.m.SizeW *= 0.5;
                             data.m.SizeH *= 0.5;
 
-                            if (bYoko)
+                            if (bTate)
                             {
                                 start.X = ptS.X + data.m.SizeW * 0.4;
                                 start.Y = ptS.Y - data.m.SizeH * 0.4;
@@ -675,7 +675,7 @@ public class JwModifyString
 
                     case SPECIALSTR.B1_KASANE:
                         {
-                            if (bYoko)
+                            if (bTate)
                             {
                                 start.Y = ptS.Y - data.m.SizeH * 0.24;
                             }
@@ -690,7 +690,7 @@ public class JwModifyString
 
                     case SPECIALSTR.B2_KASANE:
                         {
-                            if (bYoko)
+                            if (bTate)
                             {
                                 start.Y = ptS.Y - data.m.SizeH * 0.14;
                             }
@@ -704,7 +704,7 @@ public class JwModifyString
 
                     case SPECIALSTR.B3_KASANE:
                         {
-                            if (bYoko)
+                            if (bTate)
                             {
                                 data.d.bKasane = true;
                                 start.Y = ptS.Y;
@@ -726,7 +726,7 @@ public class JwModifyString
             // gap after it.
             if (space < 0)
             {
-                if (bYoko)
+                if (bTate)
                 {
                     h += space;
                 }
@@ -743,7 +743,7 @@ public class JwModifyString
 
             if (0 < space)
             {
-                if (bYoko)
+                if (bTate)
                 {
                     hOut = space;
                 }
@@ -761,14 +761,14 @@ public class JwModifyString
             for (int i = 0; i < iCount; i++)
             {
                 // Half-width characters advance by half a cell.
-                bOut = Helpers.IsHalfWidth(data.m.Text[i]);
+                bHalf = Helpers.IsHalfWidth(data.m.Text[i]);
                 ptS = start;
 
                 if (0 == i)
                 {
                     System.Windows.Point s = Helpers.Rotate(start, center, angle);
                     //  文字列の大きさを調整した後に回転
-                    if (bYoko)
+                    if (bTate)
                     {
                         //  上付き軸設定
                         if (SPECIALSTR.UPPER == data.d.special)
@@ -786,7 +786,7 @@ public class JwModifyString
 
                     // A single half-width character in a one-division overlay is shifted right a
                     // quarter cell to centre it over the previous character.
-                    if (bOut && data.d.bCenter && 1 == data.m.Text.Length)
+                    if (bHalf && data.d.bCenter && 1 == data.m.Text.Length)
                     {
                         s.X += w2 / 4;
                     }
@@ -795,13 +795,13 @@ public class JwModifyString
                     data.m.Start_y = s.Y;
                 }
 
-                if (bYoko)
+                if (bTate)
                 {
-                    start.Y -= bOut ? hH : iH;
+                    start.Y -= bHalf ? hH : iH;
                 }
                 else
                 {
-                    start.X += bOut ? wH : iW;
+                    start.X += bHalf ? wH : iW;
                 }
 
                 //  重ね補正必要であれば
@@ -819,7 +819,7 @@ public class JwModifyString
             if (data.d.special != SPECIALSTR.NONE)
             {
                 data.d.special = SPECIALSTR.NONE;
-                if (bYoko)
+                if (bTate)
                 {
                     start.X = startL.X;
                 }
