@@ -562,7 +562,7 @@ public class JwModifyString
 
                 // Example: width 3, 2 marks, kankaku 1 and text of three full-width characters
                 // gives 6 + 2 = 8; the units are 6 - 1 - 1 = 4, so 8 / (4 / 1.8) = 3.6.
-                dbSps /= (double)iLen / 1.8;
+                dbSps /= iLen / 1.8;
             }
         }
 
@@ -865,7 +865,7 @@ public class JwModifyString
 			case 'S':   return ConvValue(key[0], out str, now.Second);
             case 'w':   str = s_vWeekJP[(int)now.DayOfWeek];                break;
 			// Shows the drawing time in seconds as hours and minutes.
-			case 'T':	{ int iSec = DrawContext.DrawTime; TimeSpan ts = new TimeSpan(0, 0, iSec); str = $"{(int)ts.TotalHours} : {ts:%m}";	}	break;
+			case 'T':	{ TimeSpan ts = new TimeSpan(0, 0, DrawContext.DrawTime); str = $"{(int)ts.TotalHours} : {ts:%m}";	}	break;
 			case 'F':	str = DrawContext.FilePath;										break;
 
 			case 'f':

@@ -80,9 +80,7 @@ namespace JwViewer.Shape
             // otherwise it is a filled dot with no pen.
             if (m_Data.Kariten != 0)
             {
-                Brush brush = null;
-                Pen pen = DrawContext.PenColor(m_Data.PenColor, 1, 1);
-                Helpers.DrawDot(new Point(m_Data.Start_x, -m_Data.Start_y), 0.5, dc, brush, pen);
+                Helpers.DrawDot(new Point(m_Data.Start_x, -m_Data.Start_y), 0.5, dc, null, DrawContext.PenColor(m_Data.PenColor, 1, 1));
             }
             else
             {

@@ -345,7 +345,7 @@ namespace JwViewer.Shape
                 using (var context = geometry.Open())
                 {
                     // 始点
-                    context.BeginFigure(new Point(p.X, p.Y), true, true);
+                    context.BeginFigure(p, true, true);
                     context.PolyLineTo(new Point[]
                     {
                         new Point(m_Data.End_x, -m_Data.End_y),
