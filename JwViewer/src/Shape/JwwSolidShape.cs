@@ -104,8 +104,8 @@ namespace JwViewer.Shape
         /// </summary>
         private TYPE FrameType() {
             double ry = m_Data.End_y;
-            double xa = m_Data.DPoint3_x;
-            if (360 == Math.Abs(Helpers.RadToDeg(xa))) {
+            double sweep = m_Data.DPoint3_x;
+            if (360 == Math.Abs(Helpers.RadToDeg(sweep))) {
                 if (1 == ry) return TYPE.CIR;
                 else return TYPE.ELL;
             }
