@@ -74,8 +74,8 @@ namespace JwViewer.Shape
         {
             Point start = new Point(m_Data.Start_x, -m_Data.Start_y);
             Point end = new Point(m_Data.End_x, -m_Data.End_y);
-            // Pen styles 12 to 15 draw as zig-zag lines using pattern index PenStyle - 11, which
-            // is 1 to 4. Style 11 is excluded by the strict comparison.
+            // Pen styles 11 to 15 draw as zig-zag lines using pattern index PenStyle - 11, which
+            // is 0 to 4.
             if (10 < m_Data.PenStyle && m_Data.PenStyle < 16)
             {
                 RandomLine line = DrawContext.RandomLine(m_Data.PenStyle - 11);
