@@ -120,28 +120,28 @@ public class JwModifyString
         {
             // The final rune is a digit 1–9 (checked by UniformShrink); the two removals drop it
             // and the preceding '^'.
-            int iSps2 = tmp.runes[tmp.runes.Count - 1].ToString()[0] - '0';
+            int iShrink = tmp.runes[tmp.runes.Count - 1].ToString()[0] - '0';
             tmp.runes.RemoveAt(tmp.runes.Count - 1);
             tmp.runes.RemoveAt(tmp.runes.Count - 1);
 
             int iLen = tmp.runes.Count;
             // Only the sign of iLen2 is used, so a count larger than the text leaves it unshrunk.
-            int iLen2 = iLen - iSps2;
+            int iLen2 = iLen - iShrink;
 
             if (0 <= iLen2)
             {
-                int iLen1 = 0;
+                int iWidth = 0;
                 tmp.m.Text = string.Empty;
                 for (int i = 0; i < iLen; i++)
                 {
-                    iLen1 += Helpers.IsHalfWidth(tmp.runes[i].ToString()[0]) ? 1 : 2;
+                    iWidth += Helpers.IsHalfWidth(tmp.runes[i].ToString()[0]) ? 1 : 2;
                     tmp.m.Text += tmp.runes[i].ToString();
                 }
                 tmp.d.special = SPECIALSTR.SHRINK;
                 // Width is counted in half-width units (full-width counts 2). Example: four
-                // full-width characters with "^2" give iLen1 = 8 and a factor of (8 - 2) / 8 =
+                // full-width characters with "^2" give iWidth = 8 and a factor of (8 - 2) / 8 =
                 // 0.75.
-                tmp.d.dbShrink = (double)(iLen1 - iSps2) / (double)iLen1;
+                tmp.d.dbShrink = (double)(iWidth - iShrink) / iWidth;
             }
         }
 
