@@ -753,10 +753,10 @@ public class JwModifyString
                 }
             }
 
-            double iW = w2 + wOut;
-            double iH = h2 + hOut;
-            double wH = iW / 2;
-            double hH = iH / 2;
+            double cellW = w2 + wOut;
+            double cellH = h2 + hOut;
+            double wH = cellW / 2;
+            double hH = cellH / 2;
 
             for (int i = 0; i < iCount; i++)
             {
@@ -797,11 +797,11 @@ public class JwModifyString
 
                 if (bTate)
                 {
-                    start.Y -= bHalf ? hH : iH;
+                    start.Y -= bHalf ? hH : cellH;
                 }
                 else
                 {
-                    start.X += bHalf ? wH : iW;
+                    start.X += bHalf ? wH : cellW;
                 }
 
                 //  重ね補正必要であれば
