@@ -342,13 +342,13 @@ namespace JwViewer.Shape
 
             Rect bounds = new Rect(0, -Info.H, Info.W, Info.H);
 
-            bool fDrawCross = true;
+            bool fDrawWhole = true;
             // In select mode only a red outline is drawn; dividing by Scale keeps its on-screen
             // thickness the same at any zoom.
             if (DrawContext.Select == true)
             {
                 dc.DrawRectangle(null, new Pen(Brushes.Red, 0.5 / DrawContext.Scale), bounds);
-                fDrawCross = false;
+                fDrawWhole = false;
             }
             else
             {
@@ -371,13 +371,13 @@ namespace JwViewer.Shape
                                 (int)cut.X, (int)cut.Y, (int)cut.Width, (int)cut.Height));
 
                             dc.DrawImage(cBmp, bounds);
-                            fDrawCross = false;
+                            fDrawWhole = false;
                         }
                         catch { }
                     }
                 }
             }
-            if (fDrawCross == true)
+            if (fDrawWhole == true)
             {
                 dc.DrawImage(image, bounds);
             }
