@@ -180,13 +180,13 @@ namespace JwViewer
         }
         public static void Circle(StreamGeometryContext ctx, Point c, double r, bool solid, double mode)
         {
-            Ellipes(ctx, c, r, r, 0, solid, mode, false);
+            Ellipse(ctx, c, r, r, 0, solid, mode, false);
         }
         /// <summary>
         /// A closed, fillable ellipse; with solid and an inner radius mode a second figure makes a
         /// ring under the EvenOdd fill rule.
         /// </summary>
-        public static void Ellipes(StreamGeometryContext ctx, Point c, double rx, double ry, double rotation, bool solid, double mode, bool arc)
+        public static void Ellipse(StreamGeometryContext ctx, Point c, double rx, double ry, double rotation, bool solid, double mode, bool arc)
         {
             EllipseFigure(ctx, c, rx, ry, rotation);
             if (solid && 0 < mode && mode < rx)

@@ -79,7 +79,7 @@ namespace JwViewer.Shape
         {
             if (m_Data.ZenEnFlg != 0)
             {
-                Helpers.Ellipes(ctx, Center, Rx, Ry, -m_Data.KatamukiKaku, false, 0, true);
+                Helpers.Ellipse(ctx, Center, Rx, Ry, -m_Data.KatamukiKaku, false, 0, true);
             }
             else
             {

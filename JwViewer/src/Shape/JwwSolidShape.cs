@@ -169,7 +169,7 @@ namespace JwViewer.Shape
                         var geometry = new StreamGeometry();
                         using (var context = geometry.Open())
                         {
-                            Helpers.Ellipes(context, center, rx, rxry, 0, false, 0, true);
+                            Helpers.Ellipse(context, center, rx, rxry, 0, false, 0, true);
                         }
                         setGroup(geometry);
                         geometry.Freeze();
@@ -282,7 +282,7 @@ namespace JwViewer.Shape
                             using (var context = geometry.Open())
                             {
                                 // The full disc keeps its flatness, as the full ellipse below does.
-                                Helpers.Ellipes(context, center, rx, rxry, 0, false, 0, true);
+                                Helpers.Ellipse(context, center, rx, rxry, 0, false, 0, true);
                             }
                             setGroup(geometry);
                             geometry.Freeze();
@@ -313,7 +313,7 @@ namespace JwViewer.Shape
                             geometry.FillRule = FillRule.EvenOdd;
                             using (var context = geometry.Open())
                             {
-                                Helpers.Ellipes(context, center, rx, rxry, 0, true, dPoint3_y, bArc);
+                                Helpers.Ellipse(context, center, rx, rxry, 0, true, dPoint3_y, bArc);
                             }
                             setGroup(geometry);
                             geometry.Freeze();
@@ -327,7 +327,7 @@ namespace JwViewer.Shape
                         using (var context = geometry.Open())
                         {
                             // A full ellipse keeps its flatness; for a circle rxry equals rx.
-                            Helpers.Ellipes(context, center, rx, rxry, 0, false, 0, true);
+                            Helpers.Ellipse(context, center, rx, rxry, 0, false, 0, true);
                         }
                         setGroup(geometry);
                         geometry.Freeze();
