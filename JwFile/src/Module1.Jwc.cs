@@ -20,7 +20,7 @@ internal static unsafe partial class Module1
   /// <summary>Sheet width and height in mm for the paper codes 0-4 (A0-A4).</summary>
   static readonly double[] s_PaperW = { 1189, 841, 594, 420, 297 }, s_PaperH = { 841, 594, 420, 297, 210 };
 
-  internal static CJwcHeader* xj(CJwcHeader* p)
+  internal static CJwcHeader* ConstructJwcHeader(CJwcHeader* p)
   {
     for (int i = 0; i < 16; i++)
       p->m_afScale[i] = 1;
@@ -29,7 +29,7 @@ internal static unsafe partial class Module1
 
   static ATL.NativeHandle* JwcStrings(CJwcHeader* p) => (ATL.NativeHandle*)p->m_strLayName;
 
-  internal static void xk(CJwcHeader* dst, CJwcHeader* src)
+  internal static void CopyJwcHeader(CJwcHeader* dst, CJwcHeader* src)
   {
     if (dst == src)
       return;
@@ -47,7 +47,7 @@ internal static unsafe partial class Module1
     NativeMemory.Free(p);
   }
 
-  internal static CJwkHeader* aam(CJwkHeader* p)
+  internal static CJwkHeader* ConstructJwkHeader(CJwkHeader* p)
   {
     for (int i = 0; i < 16; i++)
       p->m_adScale[i] = 1;
@@ -55,7 +55,7 @@ internal static unsafe partial class Module1
   }
 
   /// <summary>The figure header owns no memory of its own.</summary>
-  internal static void aan(CJwkHeader* p)
+  internal static void DestructJwkHeader(CJwkHeader* p)
   {
   }
 
@@ -209,7 +209,7 @@ internal static unsafe partial class Module1
     double w30 = Num(csv0, 30, 518);
     w30 = w30 > 0 ? w30 : 518;
 
-    CJwcHeader* h = r->m_pHeader = xj((CJwcHeader*)@new(5232ul));
+    CJwcHeader* h = r->m_pHeader = ConstructJwcHeader((CJwcHeader*)@new(5232ul));
     h->m_nZumen = zumen;
     h->m_nWriteGLay = (int)Num(csv0, 10, 0);
     string memo2 = Name(d, 72, 32);

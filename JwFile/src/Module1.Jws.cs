@@ -13,8 +13,8 @@ internal static unsafe partial class Module1
   static readonly byte[] s_JwsSignature = Encoding.ASCII.GetBytes("JwsData.".PadRight(200, '.'));
 
   /// <summary>The header owns nothing, so its teardown has nothing to free.</summary>
-  internal static void abd(CJwsHeader* p) { }
-  internal static void aga(CJwwClipHeader* p) { }
+  internal static void DestructJwsHeader(CJwsHeader* p) { }
+  internal static void DestructJwwClipHeader(CJwwClipHeader* p) { }
 
   /// <summary>The values of a new figure: version 600, scales 1, the constants every file holds.</summary>
   internal static CJwsHeader* ConstructJwsHeader(CJwsHeader* p)

@@ -37,7 +37,7 @@ namespace JwFile
 			try
 			{
 				// A null allocation leaves m_pHeader null instead of initializing at address zero.
-				m_pHeader = memory != null ? Module1.xj(memory) : null;
+				m_pHeader = memory != null ? Module1.ConstructJwcHeader(memory) : null;
 			}
 			catch
 			{
@@ -55,7 +55,7 @@ namespace JwFile
 		{
 			// Copies native header contents from org into this header; both must still hold live
 			// headers.
-			Module1.xk(m_pHeader, org.m_pHeader);
+			Module1.CopyJwcHeader(m_pHeader, org.m_pHeader);
 			GC.KeepAlive(this);
 		}
 

@@ -24,7 +24,7 @@ namespace JwFile
 			try
 			{
 				// A null allocation leaves m_pHeader null instead of initializing at address zero.
-				m_pHeader = memory != null ? Module1.aam(memory) : null;
+				m_pHeader = memory != null ? Module1.ConstructJwkHeader(memory) : null;
 			}
 			catch
 			{
@@ -53,7 +53,7 @@ namespace JwFile
 			CJwkHeader* header = m_pHeader;
 			if (header != null)
 			{
-				Module1.aan(header);
+				Module1.DestructJwkHeader(header);
 				Module1.delete((void*)header, 408ul);
 				m_pHeader = null;
 			}

@@ -53,7 +53,7 @@ namespace JwFile
 			CJwsHeader* header = m_pHeader;
 			if (header != null)
 			{
-				Module1.abd(header);
+				Module1.DestructJwsHeader(header);
 				Module1.delete((void*)header, 264ul);
 				m_pHeader = null;
 			}

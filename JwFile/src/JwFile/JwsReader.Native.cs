@@ -50,7 +50,7 @@ namespace JwFile
 			m_pReader = null;
 			if (r->m_pHeader != null)
 			{
-				Module1.abd(r->m_pHeader);
+				Module1.DestructJwsHeader(r->m_pHeader);
 				Module1.delete(r->m_pHeader, 264ul);
 			}
 			Module1.ListFree(&r->m_DataList, true);

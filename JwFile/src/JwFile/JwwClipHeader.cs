@@ -48,7 +48,7 @@ namespace JwFile
 			CJwwClipHeader* header = m_pHeader;
 			if (header != null)
 			{
-				Module1.aga(header);
+				Module1.DestructJwwClipHeader(header);
 				Module1.delete((void*)header, 144ul);
 				m_pHeader = null;
 			}

@@ -49,7 +49,7 @@ namespace JwFile
 			m_pReader = null;
 			if (r->m_pHeader != null)
 			{
-				Module1.aga(r->m_pHeader);
+				Module1.DestructJwwClipHeader(r->m_pHeader);
 				Module1.delete(r->m_pHeader, 144ul);
 			}
 			Module1.ListFree(&r->m_DataList, true);
