@@ -51,12 +51,12 @@ internal static unsafe partial class Module1
     ar.X(&p->m_dMinX, 4);
   }
 
-  /// <summary>Assumed layout (unconfirmed): the version (Module1.rz), reference point and scales.</summary>
+  /// <summary>Assumed layout (unconfirmed): the version (Module1.s_nClipVersion), reference point and scales.</summary>
   internal static void SerializeJwwClipHeader(JwArchive ar, CJwwClipHeader* p)
   {
-    uint version = (uint)rz;
+    uint version = (uint)s_nClipVersion;
     SerializeVersion(ar, ref version);
-    rz = (int)version;
+    s_nClipVersion = (int)version;
     ar.X(&p->m_DPGenten_x, 2);
     ar.X(p->m_adScale, 16);
   }

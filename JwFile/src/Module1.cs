@@ -21,7 +21,7 @@ internal static unsafe partial class Module1
   internal static bool s_bMBCS = true;
 
   /// <summary>Version of the JWW clipboard data.</summary>
-  internal static int rz = 600;
+  internal static int s_nClipVersion = 600;
 
   static Module1()
   {
@@ -34,7 +34,7 @@ internal static unsafe partial class Module1
 
   internal static void delete(void* p, ulong size) => NativeMemory.Free(p);
 
-  internal static void xv(void* p) => NativeMemory.Free(p);
+  internal static void delete(void* p) => NativeMemory.Free(p);
 
   internal static string GetString(ATL.NativeHandle* h) => h->m_psz == null ? "" : new string(h->m_psz);
 
@@ -188,7 +188,7 @@ internal static unsafe partial class Module1
   }
 
   /// <summary>Copies the base attributes only; the kind stays.</summary>
-  internal static void abi(CData* dst, CData* src)
+  internal static void CopyDataBase(CData* dst, CData* src)
   {
     long kind = dst->m_nKind;
     *dst = *src;

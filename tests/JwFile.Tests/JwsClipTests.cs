@@ -89,12 +89,12 @@ public class JwsClipTests
 		w.Header.Scales[3] = 20;
 		AddItems(w.DataList, w.DataListList);
 		byte[] data = w.ToArray();
-		Module1.rz = 600;
+		Module1.s_nClipVersion = 600;
 		using var r = new JwwClipReader();
 		r.Read(data);
 		Assert.Equal((700u, 4.5, -2.0, 20.0), (r.Header.Version, r.Header.Origin_x, r.Header.Origin_y, r.Header.Scales[3]));
 		CheckItems(r.DataList, r.DataListList);
-		Module1.rz = 600;
+		Module1.s_nClipVersion = 600;
 	}
 
 	[Fact]

@@ -65,7 +65,7 @@ namespace JwFile
 		/// <summary>
 		/// Frees the native record when this wrapper owns it, then marks it disposed.
 		/// </summary>
-		void anr()
+		void DeleteNativeData()
 		{
 			if (!disposed)
 			{

@@ -25,7 +25,7 @@ namespace JwFile
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
 		{
-			anr();
+			DeleteNativeData();
 		}
 
 		/// <summary>

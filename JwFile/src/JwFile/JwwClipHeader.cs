@@ -60,8 +60,8 @@ namespace JwFile
 		/// every bit.
 		/// </summary>
 		public uint Version {
-			get => (uint)Module1.rz;
-			set => Module1.rz = (int)value;
+			get => (uint)Module1.s_nClipVersion;
+			set => Module1.s_nClipVersion = (int)value;
 		}
 
 		/// <summary>

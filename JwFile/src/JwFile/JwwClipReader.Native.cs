@@ -54,7 +54,7 @@ namespace JwFile
 			}
 			Module1.ListFree(&r->m_DataList, true);
 			Module1.ListFree(&r->m_DataListList, true);
-			Module1.xv(r);
+			Module1.delete(r);
 		}
 
 		~JwwClipReader()

@@ -7,7 +7,7 @@ namespace JwFile
 		/// <summary>
 		/// Frees the native record when this wrapper owns it, then marks it disposed.
 		/// </summary>
-		void aqu()
+		void DeleteNativeData()
 		{
 			if (!disposed)
 			{

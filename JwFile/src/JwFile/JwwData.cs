@@ -25,14 +25,14 @@ namespace JwFile
 		/// </summary>
 		public void CopyFrom(JwwData org)
 		{
-			Module1.abi(m_pData, org.m_pData);
+			Module1.CopyDataBase(m_pData, org.m_pData);
 			GC.KeepAlive(this);
 		}
 
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool disposing)
 		{
-			aqu();
+			DeleteNativeData();
 		}
 
 		/// <summary>
