@@ -209,7 +209,7 @@ internal static unsafe partial class Module1
     double w30 = Num(csv0, 30, 518);
     w30 = w30 > 0 ? w30 : 518;
 
-    CJwcHeader* h = r->m_pHeader = ConstructJwcHeader((CJwcHeader*)@new(5232ul));
+    CJwcHeader* h = r->m_pHeader = ConstructJwcHeader((CJwcHeader*)@new((ulong)sizeof(CJwcHeader)));
     h->m_nZumen = zumen;
     h->m_nWriteGLay = (int)Num(csv0, 10, 0);
     string memo2 = Name(d, 72, 32);

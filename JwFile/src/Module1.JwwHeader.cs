@@ -174,7 +174,7 @@ internal static unsafe partial class Module1
     if (p == null)
       return;
     HeaderStrings(p, true);
-    delete(p, 18360ul);
+    delete(p, (ulong)sizeof(CJwwHeader));
   }
 
   /// <summary>Rows of n entries whose dwords the file interleaves: col0[0], col1[0], ..., col0[1], ...</summary>

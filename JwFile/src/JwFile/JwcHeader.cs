@@ -33,7 +33,7 @@ namespace JwFile
 		internal JwcHeader()
 		{
 			// Allocates 5232 bytes, then runs the native initializer in that block.
-			CJwcHeader* memory = (CJwcHeader*)Module1.@new(5232ul);
+			CJwcHeader* memory = (CJwcHeader*)Module1.@new((ulong)sizeof(CJwcHeader));
 			try
 			{
 				// A null allocation leaves m_pHeader null instead of initializing at address zero.

@@ -20,7 +20,7 @@ namespace JwFile
 		internal JwkHeader()
 		{
 			// Allocates 408 bytes, then runs the native initializer in that block.
-			CJwkHeader* memory = (CJwkHeader*)Module1.@new(408ul);
+			CJwkHeader* memory = (CJwkHeader*)Module1.@new((ulong)sizeof(CJwkHeader));
 			try
 			{
 				// A null allocation leaves m_pHeader null instead of initializing at address zero.
@@ -29,7 +29,7 @@ namespace JwFile
 			catch
 			{
 				// Frees with the same 408-byte size used to allocate, then rethrows.
-				Module1.delete((void*)memory, 408ul);
+				Module1.delete((void*)memory, (ulong)sizeof(CJwkHeader));
 				throw;
 			}
 			initArrays();
@@ -54,7 +54,7 @@ namespace JwFile
 			if (header != null)
 			{
 				Module1.DestructJwkHeader(header);
-				Module1.delete((void*)header, 408ul);
+				Module1.delete((void*)header, (ulong)sizeof(CJwkHeader));
 				m_pHeader = null;
 			}
 			GC.KeepAlive(this);

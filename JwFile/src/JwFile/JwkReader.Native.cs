@@ -21,7 +21,7 @@ namespace JwFile
 			byte[] data = File.ReadAllBytes(path);
 			CJwkReader* r = (CJwkReader*)Module1.@new((ulong)sizeof(CJwkReader));
 			m_pReader = r;
-			r->m_pHeader = Module1.ConstructJwkHeader((CJwkHeader*)Module1.@new(408ul));
+			r->m_pHeader = Module1.ConstructJwkHeader((CJwkHeader*)Module1.@new((ulong)sizeof(CJwkHeader)));
 			// The header wrapper deletes the native header (JwkHeader(CJwkHeader*)).
 			m_Header = new JwkHeader(r->m_pHeader);
 			try

@@ -20,7 +20,7 @@ namespace JwFile
 		/// </summary>
 		internal JwsHeader()
 		{
-			m_pHeader = Module1.ConstructJwsHeader((CJwsHeader*)Module1.@new(264ul));
+			m_pHeader = Module1.ConstructJwsHeader((CJwsHeader*)Module1.@new((ulong)sizeof(CJwsHeader)));
 			m_bOwner = true;
 			InitArrays();
 		}
@@ -54,7 +54,7 @@ namespace JwFile
 			if (header != null)
 			{
 				Module1.DestructJwsHeader(header);
-				Module1.delete((void*)header, 264ul);
+				Module1.delete((void*)header, (ulong)sizeof(CJwsHeader));
 				m_pHeader = null;
 			}
 			GC.KeepAlive(this);

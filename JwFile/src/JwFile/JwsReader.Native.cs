@@ -23,7 +23,7 @@ namespace JwFile
 			m_pReader = r;
 			try
 			{
-				r->m_pHeader = Module1.ConstructJwsHeader((CJwsHeader*)Module1.@new(264ul));
+				r->m_pHeader = Module1.ConstructJwsHeader((CJwsHeader*)Module1.@new((ulong)sizeof(CJwsHeader)));
 				Module1.SerializeJwsHeader(ar, r->m_pHeader);
 				ar.List(&r->m_DataList);
 				ar.List(&r->m_DataListList);
@@ -51,7 +51,7 @@ namespace JwFile
 			if (r->m_pHeader != null)
 			{
 				Module1.DestructJwsHeader(r->m_pHeader);
-				Module1.delete(r->m_pHeader, 264ul);
+				Module1.delete(r->m_pHeader, (ulong)sizeof(CJwsHeader));
 			}
 			Module1.ListFree(&r->m_DataList, true);
 			Module1.ListFree(&r->m_DataListList, true);

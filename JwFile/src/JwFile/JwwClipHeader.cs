@@ -20,7 +20,7 @@ namespace JwFile
 		/// </summary>
 		internal JwwClipHeader()
 		{
-			m_pHeader = Module1.ConstructJwwClipHeader((CJwwClipHeader*)Module1.@new(144ul));
+			m_pHeader = Module1.ConstructJwwClipHeader((CJwwClipHeader*)Module1.@new((ulong)sizeof(CJwwClipHeader)));
 			m_bOwner = true;
 			m_Scales = new DoubleArray(m_pHeader->m_adScale, 16);
 		}
@@ -49,7 +49,7 @@ namespace JwFile
 			if (header != null)
 			{
 				Module1.DestructJwwClipHeader(header);
-				Module1.delete((void*)header, 144ul);
+				Module1.delete((void*)header, (ulong)sizeof(CJwwClipHeader));
 				m_pHeader = null;
 			}
 			GC.KeepAlive(this);

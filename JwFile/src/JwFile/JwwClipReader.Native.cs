@@ -22,7 +22,7 @@ namespace JwFile
 			m_pReader = r;
 			try
 			{
-				r->m_pHeader = Module1.ConstructJwwClipHeader((CJwwClipHeader*)Module1.@new(144ul));
+				r->m_pHeader = Module1.ConstructJwwClipHeader((CJwwClipHeader*)Module1.@new((ulong)sizeof(CJwwClipHeader)));
 				Module1.SerializeJwwClipHeader(ar, r->m_pHeader);
 				ar.List(&r->m_DataList);
 				ar.List(&r->m_DataListList);
@@ -50,7 +50,7 @@ namespace JwFile
 			if (r->m_pHeader != null)
 			{
 				Module1.DestructJwwClipHeader(r->m_pHeader);
-				Module1.delete(r->m_pHeader, 144ul);
+				Module1.delete(r->m_pHeader, (ulong)sizeof(CJwwClipHeader));
 			}
 			Module1.ListFree(&r->m_DataList, true);
 			Module1.ListFree(&r->m_DataListList, true);

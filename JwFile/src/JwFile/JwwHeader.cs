@@ -84,7 +84,7 @@ namespace JwFile
             m_aadUDLTypePitch_SXF = new DoubleArray[33]; 
             // The byte count must match the size of CJwwHeader (18360) or the native constructor
             // writes past the block.
-            CJwwHeader* pNew = (CJwwHeader*)Module1.@new(18360ul);
+            CJwwHeader* pNew = (CJwwHeader*)Module1.@new((ulong)sizeof(CJwwHeader));
             // If allocation returns null the header pointer stays null, and later calls that pass
             // it to native code will receive null.
             m_pHeader = pNew != null ? Module1.ConstructJwwHeader(pNew) : null;

@@ -24,7 +24,7 @@ namespace JwFile
             m_pReader = r;
             try
             {
-                r->m_pHeader = Module1.ConstructJwwHeader((CJwwHeader*)Module1.@new(18360ul));
+                r->m_pHeader = Module1.ConstructJwwHeader((CJwwHeader*)Module1.@new((ulong)sizeof(CJwwHeader)));
                 Module1.SerializeJwwHeader(ar, r->m_pHeader);
                 ar.List(&r->m_DataList);
                 ar.List(&r->m_DataListList);
