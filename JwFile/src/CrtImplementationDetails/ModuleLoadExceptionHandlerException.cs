@@ -60,7 +60,7 @@ namespace CrtImplementationDetails
             else
                 str2 = this.NestedException.ToString();
             // Uses the same text as formatString; both must be changed together.
-            return string.Format("\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n", (object)type, (object)message, (object)str1, (object)str2);
+            return string.Format("\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n", type, message, str1, str2);
         }
 
         [SecurityCritical]
@@ -68,7 +68,7 @@ namespace CrtImplementationDetails
         {
             base.GetObjectData(info, context);
             // The key must match the one read in the serialization constructor.
-            info.AddValue("NestedException", (object)this.NestedException, typeof(Exception));
+            info.AddValue("NestedException", this.NestedException, typeof(Exception));
         }
     }
 }

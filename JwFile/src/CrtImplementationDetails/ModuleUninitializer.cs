@@ -28,8 +28,8 @@ namespace CrtImplementationDetails
                 Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
                 // Prepares the handler ahead of time so it can run during unload without needing
                 // JIT compilation.
-                RuntimeHelpers.PrepareDelegate((Delegate)handler);
-                this.Push((object)handler);
+                RuntimeHelpers.PrepareDelegate(handler);
+                this.Push(handler);
             }
             finally
             {

@@ -43,7 +43,7 @@ namespace JwFile
 			{
 				// Frees the raw block if initialization throws, then rethrows so the failure is
 				// not hidden.
-				Module1.delete((void*)memory);
+				Module1.delete(memory);
 				throw;
 			}
 			m_bOwner = true;

@@ -29,7 +29,7 @@ namespace JwFile
 			catch
 			{
 				// Frees with the same 408-byte size used to allocate, then rethrows.
-				Module1.delete((void*)memory, (ulong)sizeof(CJwkHeader));
+				Module1.delete(memory, (ulong)sizeof(CJwkHeader));
 				throw;
 			}
 			initArrays();
@@ -54,7 +54,7 @@ namespace JwFile
 			if (header != null)
 			{
 				Module1.DestructJwkHeader(header);
-				Module1.delete((void*)header, (ulong)sizeof(CJwkHeader));
+				Module1.delete(header, (ulong)sizeof(CJwkHeader));
 				m_pHeader = null;
 			}
 			GC.KeepAlive(this);

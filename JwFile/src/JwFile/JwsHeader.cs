@@ -54,7 +54,7 @@ namespace JwFile
 			if (header != null)
 			{
 				Module1.DestructJwsHeader(header);
-				Module1.delete((void*)header, (ulong)sizeof(CJwsHeader));
+				Module1.delete(header, (ulong)sizeof(CJwsHeader));
 				m_pHeader = null;
 			}
 			GC.KeepAlive(this);

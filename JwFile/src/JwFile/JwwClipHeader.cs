@@ -49,7 +49,7 @@ namespace JwFile
 			if (header != null)
 			{
 				Module1.DestructJwwClipHeader(header);
-				Module1.delete((void*)header, (ulong)sizeof(CJwwClipHeader));
+				Module1.delete(header, (ulong)sizeof(CJwwClipHeader));
 				m_pHeader = null;
 			}
 			GC.KeepAlive(this);
@@ -77,8 +77,8 @@ namespace JwFile
 		/// not have been deleted.
 		/// </summary>
 		public double Origin_x {
-			get => *(double*)m_pHeader;
-			set => (*(double*)m_pHeader) = value;
+			get => m_pHeader->m_DPGenten_x;
+			set => m_pHeader->m_DPGenten_x = value;
 		}
 
 		public double Origin_y {
