@@ -49,18 +49,17 @@ namespace CrtImplementationDetails
         {
             Type type = this.GetType();
             string message = this.Message;
-            string str1;
+            string innerText;
             if (this.InnerException == null)
-                str1 = string.Empty;
+                innerText = string.Empty;
             else
-                str1 = this.InnerException.ToString();
-            string str2;
+                innerText = this.InnerException.ToString();
+            string nestedText;
             if (this.NestedException == null)
-                str2 = string.Empty;
+                nestedText = string.Empty;
             else
-                str2 = this.NestedException.ToString();
-            // Uses the same text as formatString; both must be changed together.
-            return string.Format("\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n", type, message, str1, str2);
+                nestedText = this.NestedException.ToString();
+            return string.Format(formatString, type, message, innerText, nestedText);
         }
 
         [SecurityCritical]
