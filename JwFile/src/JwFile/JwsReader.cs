@@ -22,10 +22,10 @@ namespace JwFile
 		/// </summary>
 		public int GetBlockSize()
 		{
-			int o = m_DataListList.Count;
+			int count = m_DataListList.Count;
 			// Keeps the reader alive until the count has been read.
 			GC.KeepAlive(this);
-			return o;
+			return count;
 		}
 
 		public void Dispose()

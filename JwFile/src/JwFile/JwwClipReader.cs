@@ -22,9 +22,9 @@ namespace JwFile
 		/// </summary>
 		public int GetBlockSize()
 		{
-			int o = m_DataListList.Count;
+			int count = m_DataListList.Count;
 			GC.KeepAlive(this);
-			return o;
+			return count;
 		}
 
 		public void Dispose()

@@ -8,7 +8,7 @@ namespace JwFile
         /// <summary>
         /// Called with the reader once loading has finished.
         /// </summary>
-        public delegate void CompletedCallback(JwwReader A_0);
+        public delegate void CompletedCallback(JwwReader sender);
         protected JwwHeader m_Header;
         protected List<JwwData> m_DataList;
         protected List<JwwDataList> m_DataListList;
@@ -33,9 +33,9 @@ namespace JwFile
         /// </summary>
         public int GetBlockSize()
         {
-            int num = m_DataListList.Count;
+            int count = m_DataListList.Count;
             GC.KeepAlive(this);
-            return num;
+            return count;
         }
 
         public void Dispose()
