@@ -58,14 +58,12 @@ namespace JwFile
 			[return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			public virtual bool MoveNext()
 			{
-				int currentIndex2;
 				var maxIndex = colInst.Length - 1;
-				currentIndex2 = currentIndex;
 				// With Length 3, maxIndex is 2 and the calls yield indices 0, 1 and 2, then false.
 				// With Length 0, the first call returns false.
-				if (currentIndex2 < maxIndex)
+				if (currentIndex < maxIndex)
 				{
-					currentIndex = currentIndex2 + 1;
+					currentIndex++;
 					return true;
 				}
 				return false;
@@ -83,7 +81,7 @@ namespace JwFile
 			object IEnumerator.Current {
 				get {
 					// Boxes the uint for the non-generic interface.
-					var o = (object)colInst[currentIndex];
+					object o = colInst[currentIndex];
 					GC.KeepAlive(this);
 					return o;
 				}
