@@ -60,7 +60,7 @@ internal unsafe struct CJwwHeader
   internal fixed double m_DPZoomJumpGenten_x[8];
   internal fixed double m_DPZoomJumpGenten_y[8];
   internal fixed uint m_nZoomJumpGLay[8];
-  /// <summary>The five dummy doubles of D10 and its dummy dword (after the third).</summary>
+  /// <summary>Five dummy doubles before the text background (version 300 and later), a dummy dword after the third.</summary>
   internal fixed double m_adDummyD[5];
   internal uint m_nDummyD;
   internal double m_dMojiBG;

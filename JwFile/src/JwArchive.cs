@@ -14,7 +14,7 @@ internal sealed unsafe class JwArchive
   readonly MemoryStream m_out;
   readonly ProgressHandler m_progress;
   int m_nextProgress;
-  /// <summary>Loading: class names by index. Storing: index by class name.</summary>
+  /// <summary>Loading: the kind of each class index. Storing: the class index of each kind.</summary>
   readonly Dictionary<uint, int> m_loadClasses = new Dictionary<uint, int>();
   readonly Dictionary<int, uint> m_storeClasses = new Dictionary<int, uint>();
   uint m_nMapCount = 1;
