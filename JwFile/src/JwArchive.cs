@@ -62,22 +62,22 @@ internal sealed unsafe class JwArchive
       new ReadOnlySpan<byte>(Bytes(null, n)).CopyTo(new Span<byte>(p, n));
   }
 
-  internal void X(ref byte v) { fixed (byte* p = &v) Raw(p, 1); }
-  internal void X(ref ushort v) { fixed (ushort* p = &v) Raw(p, 2); }
-  internal void X(ref int v) { fixed (int* p = &v) Raw(p, 4); }
-  internal void X(ref uint v) { fixed (uint* p = &v) Raw(p, 4); }
-  internal void X(ref double v) { fixed (double* p = &v) Raw(p, 8); }
-  internal void X(double* p, int n) { Raw(p, n * 8); }
-  internal void X(uint* p, int n) { Raw(p, n * 4); }
+  internal void Serialize(ref byte v) { fixed (byte* p = &v) Raw(p, 1); }
+  internal void Serialize(ref ushort v) { fixed (ushort* p = &v) Raw(p, 2); }
+  internal void Serialize(ref int v) { fixed (int* p = &v) Raw(p, 4); }
+  internal void Serialize(ref uint v) { fixed (uint* p = &v) Raw(p, 4); }
+  internal void Serialize(ref double v) { fixed (double* p = &v) Raw(p, 8); }
+  internal void Serialize(double* p, int n) { Raw(p, n * 8); }
+  internal void Serialize(uint* p, int n) { Raw(p, n * 4); }
 
-  internal ushort Word(ushort v = 0) { X(ref v); return v; }
-  internal uint DWord(uint v = 0) { X(ref v); return v; }
+  internal ushort Word(ushort v = 0) { Serialize(ref v); return v; }
+  internal uint DWord(uint v = 0) { Serialize(ref v); return v; }
 
   /// <summary>
   /// A CString: a length prefix (byte, 0xFF + word, 0xFF 0xFFFF + dword), after the Unicode marker
   /// 0xFF 0xFFFE when the characters are UTF-16. Written in the form Module1.s_bMBCS chooses.
   /// </summary>
-  internal void X(ATL.NativeHandle* h)
+  internal void Serialize(ATL.NativeHandle* h)
   {
     if (IsStoring)
     {

@@ -44,11 +44,11 @@ internal static unsafe partial class Module1
     if (!sig.AsSpan(0, 8).SequenceEqual(s_JwsSignature.AsSpan(0, 8)))
       throw new InvalidDataException("Not a .jws file.");
     SerializeVersion(ar, ref p->m_nVersion);
-    ar.X(&p->m_DPGenten_x, 2);
-    ar.X(p->m_adScale, 16);
-    ar.X(p->m_anDummy, 6);
-    ar.X(p->m_adDummy, 6);
-    ar.X(&p->m_dMinX, 4);
+    ar.Serialize(&p->m_DPGenten_x, 2);
+    ar.Serialize(p->m_adScale, 16);
+    ar.Serialize(p->m_anDummy, 6);
+    ar.Serialize(p->m_adDummy, 6);
+    ar.Serialize(&p->m_dMinX, 4);
   }
 
   /// <summary>Assumed layout (unconfirmed): the version (Module1.s_nClipVersion), reference point and scales.</summary>
@@ -57,14 +57,14 @@ internal static unsafe partial class Module1
     uint version = (uint)s_nClipVersion;
     SerializeVersion(ar, ref version);
     s_nClipVersion = (int)version;
-    ar.X(&p->m_DPGenten_x, 2);
-    ar.X(p->m_adScale, 16);
+    ar.Serialize(&p->m_DPGenten_x, 2);
+    ar.Serialize(p->m_adScale, 16);
   }
 
   /// <summary>The data version, which also sets the archive's; below 230 is no JWW data, above 700 is unknown.</summary>
   internal static void SerializeVersion(JwArchive ar, ref uint version)
   {
-    ar.X(ref version);
+    ar.Serialize(ref version);
     if (version < 230)
       throw new InvalidDataException("Data version " + version + " is no JWW data version.");
     if (version > 700)

@@ -182,7 +182,7 @@ internal static unsafe partial class Module1
   {
     for (int i = 0; i < n; i++)
       foreach (uint* c in cols)
-        ar.X(ref c[i]);
+        ar.Serialize(ref c[i]);
   }
 
   /// <summary>
@@ -197,107 +197,107 @@ internal static unsafe partial class Module1
     SerializeVersion(ar, ref p->m_nVersion);
     uint v = p->m_nVersion;
     // A: memo, paper, layer groups and layers.
-    ar.X(&p->m_strMemo);
-    ar.X(ref p->m_nZumen);
-    ar.X(ref p->m_nWriteGLay);
+    ar.Serialize(&p->m_strMemo);
+    ar.Serialize(ref p->m_nZumen);
+    ar.Serialize(ref p->m_nWriteGLay);
     for (int g = 0; g < 16; g++)
     {
-      ar.X(ref p->m_anGLay[g]);
-      ar.X(ref p->m_anWriteLay[g]);
-      ar.X(ref p->m_adScale[g]);
-      ar.X(ref p->m_anGLayProtect[g]);
+      ar.Serialize(ref p->m_anGLay[g]);
+      ar.Serialize(ref p->m_anWriteLay[g]);
+      ar.Serialize(ref p->m_adScale[g]);
+      ar.Serialize(ref p->m_anGLayProtect[g]);
       for (int l = g * 16; l < g * 16 + 16; l++)
         Rows(ar, 1, p->m_aanLay + l, p->m_aanLayProtect + l);
     }
     // B: fixed settings.
-    ar.X(p->m_anDummyB, 14);
-    ar.X(p->m_lnSunpou, 5);
-    ar.X(ref p->m_nDummyB);
-    ar.X(ref p->m_nMaxDrawWid);
-    ar.X(&p->m_DPPrtGenten_x, 3);
-    ar.X(ref p->m_nPrtSet);
-    ar.X(ref p->m_nMemoriMode);
-    ar.X(&p->m_dMemoriHyoujiMin, 5);
+    ar.Serialize(p->m_anDummyB, 14);
+    ar.Serialize(p->m_lnSunpou, 5);
+    ar.Serialize(ref p->m_nDummyB);
+    ar.Serialize(ref p->m_nMaxDrawWid);
+    ar.Serialize(&p->m_DPPrtGenten_x, 3);
+    ar.Serialize(ref p->m_nPrtSet);
+    ar.Serialize(ref p->m_nMemoriMode);
+    ar.Serialize(&p->m_dMemoriHyoujiMin, 5);
     // C: names.
     for (int i = 0; i < 256; i++)
-      ar.X((ATL.NativeHandle*)p->m_aStrLayName + i);
+      ar.Serialize((ATL.NativeHandle*)p->m_aStrLayName + i);
     for (int i = 0; i < 16; i++)
-      ar.X((ATL.NativeHandle*)p->m_aStrGLayName + i);
+      ar.Serialize((ATL.NativeHandle*)p->m_aStrGLayName + i);
     // D: view, drawing aids, pens, line types, print flags.
-    ar.X(&p->m_dKageLevel, 2);
-    ar.X(ref p->m_nKage9_15JiFlg);
-    ar.X(ref p->m_dKabeKageLevel);
+    ar.Serialize(&p->m_dKageLevel, 2);
+    ar.Serialize(ref p->m_nKage9_15JiFlg);
+    ar.Serialize(ref p->m_dKabeKageLevel);
     if (v >= 300)
-      ar.X(&p->m_dTenkuuZuLevel, 2);
-    ar.X(ref p->m_nMMTani3D);
-    ar.X(&p->m_dBairitsu, 6);
+      ar.Serialize(&p->m_dTenkuuZuLevel, 2);
+    ar.Serialize(ref p->m_nMMTani3D);
+    ar.Serialize(&p->m_dBairitsu, 6);
     for (int i = 0; i < (v >= 300 ? 8 : 4); i++)
     {
-      ar.X(ref p->m_dZoomJumpBairitsu[i]);
-      ar.X(ref p->m_DPZoomJumpGenten_x[i]);
-      ar.X(ref p->m_DPZoomJumpGenten_y[i]);
+      ar.Serialize(ref p->m_dZoomJumpBairitsu[i]);
+      ar.Serialize(ref p->m_DPZoomJumpGenten_x[i]);
+      ar.Serialize(ref p->m_DPZoomJumpGenten_y[i]);
       if (v >= 300)
-        ar.X(ref p->m_nZoomJumpGLay[i]);
+        ar.Serialize(ref p->m_nZoomJumpGLay[i]);
     }
     if (v >= 300)
     {
-      ar.X(p->m_adDummyD, 3);
-      ar.X(ref p->m_nDummyD);
-      ar.X(p->m_adDummyD + 3, 2);
-      ar.X(ref p->m_dMojiBG);
-      ar.X(ref p->m_nMojiBG);
+      ar.Serialize(p->m_adDummyD, 3);
+      ar.Serialize(ref p->m_nDummyD);
+      ar.Serialize(p->m_adDummyD + 3, 2);
+      ar.Serialize(ref p->m_dMojiBG);
+      ar.Serialize(ref p->m_nMojiBG);
     }
-    ar.X(p->m_adFukusenSuuchi, 10);
-    ar.X(ref p->m_dRyoygawaFukusenTomeDe);
+    ar.Serialize(p->m_adFukusenSuuchi, 10);
+    ar.Serialize(ref p->m_dRyoygawaFukusenTomeDe);
     Rows(ar, 10, p->m_aPenColor, p->m_anPenWidth);
     for (int i = 0; i < 10; i++)
     {
       Rows(ar, 1, p->m_aPrtPenColor + i, p->m_anPrtPenWidth + i);
-      ar.X(ref p->m_adPrtTenHankei[i]);
+      ar.Serialize(ref p->m_adPrtTenHankei[i]);
     }
     Rows(ar, 8, p->m_alLType, p->m_anTokushuSenUintDot, p->m_anTokushuSenPich, p->m_anPrtTokushuSenPich);
     Rows(ar, 5, p->m_alLType_Rnd, p->m_anRandSenWide, p->m_anTokushuSenPich_Rnd, p->m_anPrtRandSenWide, p->m_anPrtTokushuSenPich_Rnd);
     Rows(ar, 4, p->m_alLType_Double, p->m_anTokushuSenUintDot_Double, p->m_anTokushuSenPich_Double, p->m_anPrtTokushuSenPich_Double);
-    ar.X(&p->m_nDrawGamenTen, 11);
-    ar.X(ref p->m_lnDrawTime);
-    ar.X(ref p->m_nEyeInit);
-    ar.X((uint*)p->m_anEyeKaku, 3);
-    ar.X(p->m_adEye, 5);
-    ar.X(&p->m_dSenNagasa, 4);
-    ar.X(ref p->m_nSolidNinniColor);
-    ar.X(ref p->m_SolidColor);
+    ar.Serialize(&p->m_nDrawGamenTen, 11);
+    ar.Serialize(ref p->m_lnDrawTime);
+    ar.Serialize(ref p->m_nEyeInit);
+    ar.Serialize((uint*)p->m_anEyeKaku, 3);
+    ar.Serialize(p->m_adEye, 5);
+    ar.Serialize(&p->m_dSenNagasa, 4);
+    ar.Serialize(ref p->m_nSolidNinniColor);
+    ar.Serialize(ref p->m_SolidColor);
     // E: SXF colours and line types.
     if (v >= 420)
     {
       Rows(ar, 257, p->m_aPenColor_SXF, p->m_anPenWidth_SXF);
       for (int i = 0; i < 257; i++)
       {
-        ar.X((ATL.NativeHandle*)p->m_astrUDColorName_SXF + i);
+        ar.Serialize((ATL.NativeHandle*)p->m_astrUDColorName_SXF + i);
         Rows(ar, 1, p->m_aPrtPenColor_SXF + i, p->m_anPrtPenWidth_SXF + i);
-        ar.X(ref p->m_adPrtTenHankei_SXF[i]);
+        ar.Serialize(ref p->m_adPrtTenHankei_SXF[i]);
       }
       Rows(ar, 33, p->m_alLType_SXF, p->m_anTokushuSenUintDot_SXF, p->m_anTokushuSenPich_SXF, p->m_anPrtTokushuSenPich_SXF);
       for (int i = 0; i < 33; i++)
       {
-        ar.X((ATL.NativeHandle*)p->m_astrUDLTypeName_SXF + i);
-        ar.X(ref p->m_anUDLTypeSegment_SXF[i]);
-        ar.X(p->m_aadUDLTypePitch_SXF + i * 10, 10);
+        ar.Serialize((ATL.NativeHandle*)p->m_astrUDLTypeName_SXF + i);
+        ar.Serialize(ref p->m_anUDLTypeSegment_SXF[i]);
+        ar.Serialize(p->m_aadUDLTypePitch_SXF + i * 10, 10);
       }
     }
     // F: text presets and anchor offsets.
     for (int i = 0; i < 10; i++)
     {
-      ar.X(ref p->m_adMojiX[i]);
-      ar.X(ref p->m_adMojiY[i]);
-      ar.X(ref p->m_adMojiD[i]);
-      ar.X(ref p->m_anMojiCol[i]);
+      ar.Serialize(ref p->m_adMojiX[i]);
+      ar.Serialize(ref p->m_adMojiY[i]);
+      ar.Serialize(ref p->m_adMojiD[i]);
+      ar.Serialize(ref p->m_anMojiCol[i]);
     }
-    ar.X(&p->m_dMojiSizeX, 3);
-    ar.X(ref p->m_nMojiColor);
-    ar.X(ref p->m_nMojiShu);
-    ar.X(&p->m_dMojiSeiriGyouKan, 2);
-    ar.X(ref p->m_nMojiKijunZureOn);
-    ar.X(p->m_adMojiKijunZureX, 3);
-    ar.X(p->m_adMojiKijunZureY, 3);
+    ar.Serialize(&p->m_dMojiSizeX, 3);
+    ar.Serialize(ref p->m_nMojiColor);
+    ar.Serialize(ref p->m_nMojiShu);
+    ar.Serialize(&p->m_dMojiSeiriGyouKan, 2);
+    ar.Serialize(ref p->m_nMojiKijunZureOn);
+    ar.Serialize(p->m_adMojiKijunZureX, 3);
+    ar.Serialize(p->m_adMojiKijunZureY, 3);
   }
 }

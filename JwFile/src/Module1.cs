@@ -204,14 +204,14 @@ internal static unsafe partial class Module1
 
   static void SerializeBase(JwArchive ar, CData* p)
   {
-    ar.X(ref p->m_lGroup);
-    ar.X(ref p->m_nPenStyle);
-    ar.X(ref p->m_nPenColor);
+    ar.Serialize(ref p->m_lGroup);
+    ar.Serialize(ref p->m_nPenStyle);
+    ar.Serialize(ref p->m_nPenColor);
     if (ar.Version >= 351)
-      ar.X(ref p->m_nPenWidth);
-    ar.X(ref p->m_nLayer);
-    ar.X(ref p->m_nGLayer);
-    ar.X(ref p->m_sFlg);
+      ar.Serialize(ref p->m_nPenWidth);
+    ar.Serialize(ref p->m_nLayer);
+    ar.Serialize(ref p->m_nGLayer);
+    ar.Serialize(ref p->m_sFlg);
   }
 
   /// <summary>The record's own bytes (no tag), by kind, as the format lays them out.</summary>
@@ -221,38 +221,38 @@ internal static unsafe partial class Module1
     switch ((int)p->m_nKind)
     {
       case KIND_SEN:
-        ar.X(&((CDataSen*)p)->m_start_x, 4);
+        ar.Serialize(&((CDataSen*)p)->m_start_x, 4);
         break;
       case KIND_ENKO:
-        ar.X(&((CDataEnko*)p)->m_start_x, 7);
-        ar.X(ref ((CDataEnko*)p)->m_bZenEnFlg);
+        ar.Serialize(&((CDataEnko*)p)->m_start_x, 7);
+        ar.Serialize(ref ((CDataEnko*)p)->m_bZenEnFlg);
         break;
       case KIND_TEN:
         CDataTen* t = (CDataTen*)p;
-        ar.X(&t->m_start_x, 2);
-        ar.X(ref t->m_bKariten);
+        ar.Serialize(&t->m_start_x, 2);
+        ar.Serialize(ref t->m_bKariten);
         if (p->m_nPenStyle == 100)
         {
-          ar.X(ref t->m_nCode);
-          ar.X(&t->m_radKaitenKaku, 2);
+          ar.Serialize(ref t->m_nCode);
+          ar.Serialize(&t->m_radKaitenKaku, 2);
         }
         break;
       case KIND_MOJI:
         CDataMoji* m = (CDataMoji*)p;
-        ar.X(&m->m_start_x, 4);
-        ar.X(ref m->m_nMojiShu);
-        ar.X(&m->m_dSizeX, 4);
-        ar.X(&m->m_strFontName);
-        ar.X(&m->m_string);
+        ar.Serialize(&m->m_start_x, 4);
+        ar.Serialize(ref m->m_nMojiShu);
+        ar.Serialize(&m->m_dSizeX, 4);
+        ar.Serialize(&m->m_strFontName);
+        ar.Serialize(&m->m_string);
         break;
       case KIND_SOLID:
-        ar.X(&((CDataSolid*)p)->m_start_x, 8);
+        ar.Serialize(&((CDataSolid*)p)->m_start_x, 8);
         if (p->m_nPenColor == 10)
-          ar.X(ref ((CDataSolid*)p)->m_Color);
+          ar.Serialize(ref ((CDataSolid*)p)->m_Color);
         break;
       case KIND_BLOCK:
-        ar.X(&((CDataBlock*)p)->m_DPKijunTen_x, 5);
-        ar.X(ref ((CDataBlock*)p)->m_nNumber);
+        ar.Serialize(&((CDataBlock*)p)->m_DPKijunTen_x, 5);
+        ar.Serialize(ref ((CDataBlock*)p)->m_nNumber);
         break;
       case KIND_SUNPOU:
         CDataSunpou* s = (CDataSunpou*)p;
@@ -260,7 +260,7 @@ internal static unsafe partial class Module1
         SerializeData(ar, &s->m_Moji.m_Base);
         if (ar.Version >= 420)
         {
-          ar.X(ref s->m_bSxfMode);
+          ar.Serialize(ref s->m_bSxfMode);
           SerializeData(ar, &s->m_SenHo1.m_Base);
           SerializeData(ar, &s->m_SenHo2.m_Base);
           SerializeData(ar, &s->m_Ten1.m_Base);
@@ -271,12 +271,12 @@ internal static unsafe partial class Module1
         break;
       case KIND_LIST:
         CDataList* l = (CDataList*)p;
-        ar.X(ref l->m_nNumber);
-        ar.X(ref l->m_bReffered);
+        ar.Serialize(ref l->m_nNumber);
+        ar.Serialize(ref l->m_bReffered);
         int time = (int)l->m_time;
-        ar.X(ref time);
+        ar.Serialize(ref time);
         l->m_time = (uint)time;
-        ar.X(&l->m_strName);
+        ar.Serialize(&l->m_strName);
         ar.List(&l->m_DataList);
         break;
     }
@@ -303,7 +303,7 @@ internal static unsafe partial class Module1
       CJwwImage* img = ar.IsStoring ? (CJwwImage*)images->m_pItems[i] : (CJwwImage*)@new((ulong)sizeof(CJwwImage));
       if (!ar.IsStoring)
         ListAdd(images, img);
-      ar.X(&img->m_strName);
+      ar.Serialize(&img->m_strName);
       int size = (int)ar.DWord((uint)img->m_nSize);
       byte[] data = ar.Bytes(ar.IsStoring ? new Span<byte>(img->m_pBuffer, size).ToArray() : null, size);
       if (!ar.IsStoring)
