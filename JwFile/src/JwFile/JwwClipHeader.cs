@@ -73,7 +73,7 @@ namespace JwFile
 		}
 
 		/// <summary>
-		/// Reads and writes the first double at the start of the native header, so the header must
+		/// Reads and writes the reference point in the native header, so the header must
 		/// not have been deleted.
 		/// </summary>
 		public double Origin_x {
